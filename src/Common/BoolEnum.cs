@@ -1,0 +1,14 @@
+namespace com.bribevex.Common
+{
+    public enum BoolEnum
+    {
+        /// <summary>
+        /// 假
+        /// </summary>
+        False,
+        /// <summary>
+        /// 真
+        /// </summary>
+        True,
+    }
+}

@@ -1,0 +1,6 @@
+namespace com.bribevex.Common
+{
+    public class CentreServerSystemTimeManager : SystemTimeManager
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace com.bribevex.Common
+{
+    public class GCLegalMoney : NewerRedCoinGCBase
+    {
+        public long legalMoney;
+    }
+}

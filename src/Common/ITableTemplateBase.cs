@@ -1,0 +1,10 @@
+namespace com.bribevex.Common
+{
+    public interface ITableTemplateBase : IData
+    {
+        int TemplateId { get; }
+        int LineIndex { get; }
+
+        void MapData(ITableSerializer s);
+    }
+}

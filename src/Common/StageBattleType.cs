@@ -1,0 +1,8 @@
+namespace com.bribevex.Common
+{
+    public enum StageBattleType
+    {
+        Pve,
+        Pvp
+    }
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+namespace com.bribevex.Common
+{
+    public class TableTemplateDianGu : TableTemplateBase
+    {
+        public int ItemId;
+
+        public float Count;
+
+        public int Weight;
+
+        public static int WeightTotal;
+
+        public TableTemplateDianGu(int lineIndex) : base(lineIndex)
+        {
+            
+        }
+
+        public override void MapData(ITableSerializer s)
+        {
+            base.MapData(s);
+            s.Parse(LineIndex, ref ItemId);
+            s.Parse(LineIndex, ref Count);
+            s.Parse(LineIndex, ref Weight);
+        }
+        
+        public override void PostImportData()
+        {
+            WeightTotal += Weight;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace com.bribevex.Common
+{
+    public enum Tag
+    {
+        Untagged,
+        MainCamera,
+        UIRoot,
+        ColliderTrigger
+    }
+}

@@ -1,0 +1,11 @@
+using com.bribevex.Common;
+
+namespace com.bribevex.Context.Game
+{
+    public class GameModel : Singleton<GameModel>
+    {
+        public GameModel()
+        {
+        }
+    }
+}

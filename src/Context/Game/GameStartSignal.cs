@@ -1,0 +1,8 @@
+using strange.extensions.signal.impl;
+
+namespace com.bribevex.Context.Game
+{
+    public class GameStartSignal : Signal
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace com.bribevex.Context.Game.Idiom
+{
+    public enum RandomRewardTransLocation
+    {
+        MainView,
+        GameView,
+    }
+}

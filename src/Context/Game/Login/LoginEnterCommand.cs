@@ -1,0 +1,12 @@
+namespace com.bribevex.Context.Game.Login
+{
+  public class LoginEnterCommand : LoginBaseCommand
+  {
+    [Inject]
+    public bool isDefault { get; set; }
+
+    public override void Execute()
+    {
+    }
+  }
+}

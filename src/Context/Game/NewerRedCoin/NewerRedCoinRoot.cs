@@ -1,0 +1,12 @@
+using com.bribevex.Common;
+
+namespace com.bribevex.Context.Game.NewerRedCoin
+{
+    public class NewerRedCoinRoot : ContextRoot<NewerRedCoinRoot, NewerRedCoinContext>
+    {
+        private void Awake()
+        {
+            Context = new NewerRedCoinContext(this);
+        }
+    }
+}

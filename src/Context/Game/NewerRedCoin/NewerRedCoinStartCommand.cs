@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace com.bribevex.Context.Game.NewerRedCoin
+{
+    public class NewerRedCoinStartCommand : CommandBase
+    {
+        public override void Execute()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace com.bribevex.Context.Game.RedPacketActivity
+{
+    public class CashDeliveryRuleUIView : RedPacketActivityBaseUIView
+    {
+        [AutoUIInject("Close")] public EventTriggerListener Quit;
+
+        protected override void InitAfterShow()
+        {
+            base.InitAfterShow();
+        }
+
+        public void RefreshUI()
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine; 
+namespace com.bribevex.Context
+{
+    interface IContextInjectInterface
+    {
+        GameObject ContextView { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+using com.bribevex.SDK;
+
+namespace com.bribevex.Context.UI
+{
+    public class UIShowTween : TweenBase
+    {
+    }
+}
