@@ -44,7 +44,7 @@ public class IOSCallBack
             { "pid",code },
             { "f", com.bribevex.Common.ConfigManager.AppInfoConfig.GetAppFValue() },
             { "timestamp",serverTime.ToString() },
-            { "gameid", com.bribevex.ManagerMediator.ConfigManager.ChannelConfig.EvmeRioThirdRegGameId.ToString()  },
+            { "gameid", com.bribevex.ManagerMediator.ConfigManager.ChannelConfig.FeiDouThirdRegGameId.ToString()  },
             { "uid", uid },
             { "channel_code", "" }
         };

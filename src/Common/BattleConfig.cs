@@ -1,7 +1,6 @@
 using IFix;
 using System;
 using UnityEngine;
-using com.bribevex.BattleData;
 using PowerData;
 using com.bribevex.SDK;
 

@@ -31,7 +31,7 @@ namespace com.bribevex.Common
         {
             try
             {
-                DataManager = new DataManager();
+                DataManager = Singleton<DataManager>.Instance;
                 GuidGenerator = new GuidGenerator();
                 SystemTimeManager = new SystemTimeManager();
                 CentreServerDailyRefreshTimeManager = new CentreServerDailyRefreshTimeManager();

@@ -14,5 +14,10 @@ namespace com.bribevex.Common
         /// 从编辑器启动
         /// </summary>
         EditorBuilder,
+
+        /// <summary>
+        /// 自由测试
+        /// </summary>
+        FreeTest,
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using com.bribevex.SDK;
 using DataPacker;
 using IFix;

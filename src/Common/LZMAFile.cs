@@ -6,12 +6,6 @@ using UnityEngine;
 
 namespace com.bribevex.Common
 {
-    /**
-     * 文件修改时通知代理
-     */
-    public delegate void ProgressDelegate(long processSize, long totalSize);
-
-
     public class FileChangeInfo
     {
         public string InPath;

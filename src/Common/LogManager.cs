@@ -592,7 +592,7 @@ namespace com.bribevex.Common
 
             if (string.IsNullOrEmpty(destinationFile)) yield break;
 
-            yield return LZMAFile.CompressAsync(filePath, destinationFile);
+            yield return LZMAFile.CompressAsync(filePath, destinationFile, null);
 
             try
             {

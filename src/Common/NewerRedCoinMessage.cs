@@ -86,8 +86,6 @@ namespace com.bribevex.Common
             };
 
             Url = ConfigManager.AppInfoConfig.ServerBaseURL;
-
-            Url = "http://203.0.113.10:8200/";
         }
         #endregion
 

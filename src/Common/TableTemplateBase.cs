@@ -1,30 +1,5 @@
 namespace com.bribevex.Common
 {
-    public interface ITableTemplateBase
-    {
-
-        /// <summary>
-        ///     获取表格的唯一ID。
-        /// </summary>
-        int TemplateId { get; set; }
-
-        /// <summary>
-        ///     获取表格的行索引。
-        /// </summary>
-        int LineIndex { get; }
-
-        /// <summary>
-        ///     映射表格数据。
-        /// </summary>
-        /// <param name="readLine"></param>
-        void MapData(ITableSerializer readLine);
-
-        /// <summary>
-        ///     后期处理。
-        /// </summary>
-        void PostImportData();
-    }
-
     public abstract class TableTemplateBase : ITableTemplateBase, IData
     {
         private int _templateId;

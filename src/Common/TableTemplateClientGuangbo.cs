@@ -2,7 +2,6 @@ using Wintellect.PowerCollections;
 using System.Collections.Generic;
 using com.bribevex.Common;
 using com.bribevex;
-using com.bribevex.Context.Game.Base;
 using com.bribevex.Context.Game.GuangBo;
 
 namespace com.bribevex.Common
@@ -39,7 +38,7 @@ namespace com.bribevex.Common
             ManagerMediator.DataManager.TableTemplatesForeach<TableTemplateClientGuangbo>(tableRow =>
             {
                 sClientGuangBoDic.Add(tableRow.TemplateId, tableRow);
-                if (tableRow.GuangBoChannelType == GuangBoDefine.GuangBoChannelType.Public)
+                if (tableRow.GuangBoChannelType == GuangBoDefine.GuangBoChannelType.Main)
                 {
                     Singleton<GuangBoModel>.Instance.DefaultChannelGuangBoInfos.Add(new GuangBoInfo(true, tableRow.TemplateId, tableRow.IsCanControl));
                 }

@@ -112,5 +112,11 @@ namespace com.bribevex.Common
         HongBaoQiangDuoNoTime,
         IdiomLevelKaiQi,
         IdiomXuanXiuText,
+        IdiomRoleTip,
+        IdiomHomeTip,
+        IdiomRoomTip,
+        IdiomRoleTip2,
+        IdiomHomeTip2,
+        IdiomRoomTip2,
     }
 }

@@ -41,7 +41,7 @@ namespace com.bribevex.Common
             return GetEnumInvalid<T>();
         }
 
-        public static bool IsEnumDefined<T>(T value)
+        public static bool IsEnumDefined<T>(this T value)
         {
             return Enum.IsDefined(typeof(T), value);
         }

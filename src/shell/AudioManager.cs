@@ -12,7 +12,7 @@ namespace com.bribevex.shell
     {
         private const string RootName = "AudioRoot";
 
-        private readonly Transform _rootTransform;
+        protected readonly Transform _rootTransform;
         
         public AudioManager(Transform rootTransform)
         {

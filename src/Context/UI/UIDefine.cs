@@ -78,6 +78,14 @@ namespace com.bribevex.Context.UI
             RedPacketTiXianJiLu,//红包记录界面
 
             EditorBuilder,//编辑模式创建的物体  
+            RewardPlayAdvert,
+            RewardBox,
+            RewardInvite,
+            RewardLookAdvert,
+            RewardElimContinue,
+            RewardElimFormCheckin,
+            RewardElimFormInvite,
+            Invalid,
         }
 
         public enum OpenType

@@ -208,7 +208,7 @@ namespace com.bribevex.Context.UI
             };
             Singleton<UIModel>.Instance.CachedUIViewDict.Add(UIName, cachedUIView);
 
-            if (UIData.CacheType == UIDefine.CacheType.Temporary)
+            if (UIData.CacheType == UIConfig.CacheType.Cache0)
             {
                 if (!Singleton<UIModel>.Instance.NextCheckDestroyedCachedUIViews.Contains(UIName))
                 {
@@ -271,7 +271,7 @@ namespace com.bribevex.Context.UI
                 return;
             }
 
-            GameObject canvasGameObject = cacheCanvas.gameObject.Instantiate(Canvas.transform.parent);
+            GameObject canvasGameObject = GameObjectHelper.Instantiate(cacheCanvas.gameObject, Canvas.transform.parent);
             if (null == canvasGameObject)
             {
                 LogManager.LogError(UIName, "无法得到Canvas:", newSortingLayerType);
@@ -674,7 +674,7 @@ namespace com.bribevex.Context.UI
             private readonly List<object> _params;
 
 
-            public ShowParam(object[] param)
+            public ShowParam(object[] param = null)
             {
                 if (null == param)
                 {
@@ -698,6 +698,27 @@ namespace com.bribevex.Context.UI
                 }
 
                 return defaultValue;
+            }
+
+            public T GetParam<T>(int index)
+            {
+                return GetParam(index, default(T));
+            }
+
+            /// <summary>
+            /// 取第一个类型为T的参数
+            /// </summary>
+            public T GetParam<T>()
+            {
+                foreach (object param in _params)
+                {
+                    if (param is T)
+                    {
+                        return (T)param;
+                    }
+                }
+
+                return default(T);
             }
 
             public void SetParam<T>(int index, T value)

@@ -658,7 +658,7 @@ namespace com.bribevex.SDK.RedPacket
             this.haveOneAnim.Play();
             isHaveOneAnimHavePlay = true;
         }
-        private Tween ObjShowAnim(Transform obj, bool state, Vector3? scale = null)
+        private DG.Tweening.Tween ObjShowAnim(Transform obj, bool state, Vector3? scale = null)
         {
             if (scale == null)
             {

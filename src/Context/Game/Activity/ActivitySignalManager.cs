@@ -1,6 +1,7 @@
 using com.bribevex.Common;
 using strange.extensions.signal.impl;
 using UnityEngine;
+using com.bribevex.SDK;
 
 namespace com.bribevex.Context.Game.Activity
 {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using com.bribevex.Common;
+using com.bribevex.Context.UI;
 
 namespace com.bribevex.Context.Game.Idiom
 {

@@ -148,7 +148,7 @@ namespace com.bribevex.Context.Game.Idiom
             if (templateId != -1&&(heroId = curHeroChipId = ManagerMediator.DataManager.GetTableData<TableTemplateDianJiang>(templateId).HeroId) > 0 && !Model.GodFriends.Contains(heroId))
             {
                 var leadShip = ManagerMediator.DataManager.GetTableData<TableTemplateDianJiang>(templateId);
-                Model.CurDianJiangChipNum = Model.GodFriendsChipNum[heroId];
+                Model.CurDianJiangChipNum = Model.GodFriendsChipNum.ContainsKey(heroId) ? Model.GodFriendsChipNum[heroId] : 0;
                 DrawCardEvent(heroId, leadShip.Count);
                 GetCardInfo.SetActive(true);
                 var godFriends = ManagerMediator.DataManager.GetTableData<TableTemplateGodFriends>(heroId);
@@ -169,7 +169,7 @@ namespace com.bribevex.Context.Game.Idiom
                 Singleton<UISignalManager>.Instance.OpenUISignal.Dispatch(new UI.OpenUICommand.CommandParam()
                 {
                     UIName = UI.UIDefine.Name.IdiomGetSomethingSuccess,
-                    ShowParams = new object[] {1,ManagerMediator.DataManager.ConfigManager.GameConstantsConfig.DIAN_JIANG_NOT_WU_JIANG_GIVE_GOLD_NUM },
+                    ShowParams = new object[] {1,(float)ManagerMediator.DataManager.ConfigManager.GameConstantsConfig.DIAN_JIANG_NOT_WU_JIANG_GIVE_GOLD_NUM },
                 });
                 RefreshGoldInfo();
             }

@@ -5,7 +5,7 @@ using com.bribevex.Common;
 using com.bribevex.SDK.UI;
 using com.bribevex.Context.UI;
 using com.bribevex.SDK;
-using com.bribevex.Context.UI.OpenUICommand;
+using static com.bribevex.Context.UI.OpenUICommand;
 using Spine.Unity;
 using com.bribevex.ChannelSDK;
 using Spine;
@@ -244,7 +244,7 @@ namespace com.bribevex.Context.Game.Idiom
                         Debug.Log("====没有全屏视频广告====");
                         showAdEnd();
 
-                        IdiomSDKManager.loadInterstitialAd();
+                        IdiomSDKManager.loadInterstitialAd(null);
                     }
                 }
 

@@ -6,10 +6,11 @@ using System.Collections.Generic;
 using strange.extensions.signal.impl;
 using strange.extensions.context.api;
 using com.bribevex.SDK;
-using com.bribevex.Context.UI.OpenUICommand;
+using static com.bribevex.Context.UI.OpenUICommand;
 using com.bribevex.Common;
 using com.bribevex.SDK.UI;
 using strange.extensions.command.api;
+using com.bribevex.Context.UI;
 
 namespace com.bribevex.Context.Game.Idiom
 {

@@ -3,7 +3,7 @@ using com.bribevex.SDK;
 using com.bribevex.SDK.RedPacket;
 using com.bribevex.SDK.UI;
 using com.bribevex.Context.UI;
-using com.bribevex.Context.UI.OpenUICommand;
+using static com.bribevex.Context.UI.OpenUICommand;
 using com.bribevex.Context.Game.RedPacketActivity;
 using com.bribevex.ChannelSDK;
 using com.bribevex.nativecode;
@@ -418,7 +418,7 @@ namespace com.bribevex.Context.Game.Idiom
         /// <param name="index">设置的下标</param>
         /// <param name="isShow">是否显示</param>
         /// <param name="postion">显示的位置</param>
-        public void SetBeginnerGuid(int index, bool isShow, Vector2 postion)
+        public void SetBeginnerGuid(int index, bool isShow = false, Vector2 postion = default)
         {
             Model.IsOpenBeginner = isShow;
             for (int i = 0; i < IdiomBeginnerGuidViews.Length; i++)

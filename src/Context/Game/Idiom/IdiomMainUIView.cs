@@ -8,8 +8,8 @@ using Spine.Unity;
 using System.Collections;
 using com.bribevex.SDK.RedPacket;
 using com.bribevex.Context.UI;
-using com.bribevex.Context.UI.OpenUICommand;
-using com.bribevex.Context.UI.UIDefine;
+using static com.bribevex.Context.UI.OpenUICommand;
+using static com.bribevex.Context.UI.UIDefine;
 using com.bribevex.Context.Game.RedPacketActivity;
 using com.bribevex.Context.Game.NewerRedCoin;
 using com.bribevex.nativecode;
@@ -331,7 +331,7 @@ namespace com.bribevex.Context.Game.Idiom
             RedPacketMoney.text = ManagerMediator.TextDict.GetString(TextDictType.Yuan, money);
         }
 
-        public void PassRedPacketEvent(bool isShow)
+        public void PassRedPacketEvent(bool isShow = true)
         {
             GameObjectHelper.SetActiveSilent(PassRedPacketView, isShow);
             Debug.Log("hhe");

@@ -495,7 +495,7 @@ namespace com.bribevex.Context.Game.Idiom
         /// 当前关卡
         /// </summary>
         /// <param name="action"></param>
-        public void CurrentLevel(Action action)
+        public void CurrentLevel(Action action = null)
         {
             if (Level > ManagerMediator.ConfigManager.IdiomConstantsConfig.MaxLevelCount)
             {
@@ -647,7 +647,7 @@ namespace com.bribevex.Context.Game.Idiom
         }
         
         [IDTag(1)]
-        public void SetIdiomWordPosition(RectTransform go, int index, bool isAnswar)
+        public void SetIdiomWordPosition(RectTransform go, int index, bool isAnswar = false)
         {
             int x;
             int y;

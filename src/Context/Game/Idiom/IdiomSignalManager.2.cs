@@ -3,17 +3,9 @@ using strange.extensions.signal.impl;
 
 namespace com.bribevex.Context.Game.Idiom
 {
-	public class IdiomStartSignal : Signal
+	public partial class IdiomSignalManager : Singleton<IdiomSignalManager>
 	{
-	}
-
-	public class IdiomSignalManager : Singleton<IdiomSignalManager>
-	{
-		public class CommandManager
-		{
-		}
-
-		public class ViewManager
+		public partial class ViewManager
 		{
 			public readonly Signal IdiomFillInTheBlankNextLevelSignal = new Signal();
 
@@ -53,15 +45,5 @@ namespace com.bribevex.Context.Game.Idiom
 
 			public readonly Signal<float> RedDispatchGetRedpacketSignal = new Signal<float>();
 		}
-
-		public class ServiceManager
-		{
-		}
-
-		public readonly CommandManager CommandSignalManager = new CommandManager();
-
-		public readonly ViewManager ViewSignalManager = new ViewManager();
-
-		public readonly ServiceManager ServiceSignalManager = new ServiceManager();
 	}
 }

@@ -2,14 +2,13 @@ using strange.extensions.signal.impl;
 using UnityEngine;
 using com.bribevex.Common;
 using com.bribevex.Context;
-using com.bribevex.UI;
 
 namespace com.bribevex.Context.Game.Idiom
 {
     /// <summary>
     /// 命令信号管理类
     /// </summary>
-    public class IdiomSignalManager : Singleton<IdiomSignalManager>
+    public partial class IdiomSignalManager : Singleton<IdiomSignalManager>
     {
         /// <summary>
         /// 命令信号管理器
@@ -38,7 +37,7 @@ namespace com.bribevex.Context.Game.Idiom
         /// <summary>
         /// 视图命令信号管理类
         /// </summary>
-        public class ViewManager
+        public partial class ViewManager
         {
         }
 
@@ -50,26 +49,5 @@ namespace com.bribevex.Context.Game.Idiom
         }
 
         #endregion
-    }
-
-    /// <summary>
-    /// 成语所有UIMediator的基类
-    /// </summary>
-    public abstract class IdiomBaseUIMediator : UIMediator
-    {
-        [Inject]
-        public IdiomModel Model { get; set; }
-
-        [Inject]
-        public IdiomSignalManager SignalManager { get; set; }
-    }
-
-    /// <summary>
-    /// 成语所有UIView的基类
-    /// </summary>
-    public abstract class IdiomBaseUIView : UIView
-    {
-        [Inject]
-        public IdiomSignalManager SignalManager { get; set; }
     }
 }

@@ -56,12 +56,12 @@ namespace com.bribevex.Context.Game.Idiom
 			SignWord = string.Empty;
 		}
 
-		public void Done(bool isDone)
+		public void Done(bool isDone = true)
 		{
 			IsDone = isDone;
 		}
 
-		public void Hint(bool isHint)
+		public void Hint(bool isHint = true)
 		{
 			IsHint = isHint;
 		}

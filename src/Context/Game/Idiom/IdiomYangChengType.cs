@@ -6,6 +6,7 @@ namespace com.bribevex.Context.Game.Idiom
     public enum IdiomYangChengType
     {
         PLAYER,     //尖影
+        ROLE = PLAYER,
         HOME,       //大厅
         TANKE_CARD, //坦克卡牌
     }

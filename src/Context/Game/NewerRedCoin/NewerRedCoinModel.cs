@@ -642,6 +642,15 @@ namespace com.bribevex.Context.Game.NewerRedCoin
 			NORMAL,                 // 通用领取红包视频
 		}
 
+		/// <summary>
+		/// 领取红包界面的打开来源（GetRedCoin界面ShowParams[1]）
+		/// </summary>
+		public enum ViewType
+		{
+			MAIN = 2,   // 主界面免费领取
+			WIN = 3,    // 看视频领取
+		}
+
 		public void ShowVideNormal(Action successfunc, Action failfunc,string reportValue, VideoType type = VideoType.NORMAL)
 		{
 			if (NativeCodeGlobalInterface.IsDebug())

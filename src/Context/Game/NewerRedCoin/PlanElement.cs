@@ -1,7 +1,7 @@
 using com.bribevex.SDK.UI;
 using UnityEngine;
 using com.bribevex.Common;
-using com.bribevex.Context.UI.OpenUICommand;
+using static com.bribevex.Context.UI.OpenUICommand;
 using com.bribevex.SDK;
 using com.bribevex.Context.UI;
 using UnityEngine.UI;

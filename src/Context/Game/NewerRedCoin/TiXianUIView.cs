@@ -3,7 +3,7 @@ using com.bribevex.Common;
 using com.bribevex.Common.Log;
 using com.bribevex.Common.Network.S2C;
 using com.bribevex.Context.UI;
-using com.bribevex.Context.UI.OpenUICommand;
+using static com.bribevex.Context.UI.OpenUICommand;
 using com.bribevex.ChannelSDK;
 using com.bribevex.Context.UI.API;
 using com.bribevex.SDK;

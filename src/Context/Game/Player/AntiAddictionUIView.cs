@@ -1,5 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
+using com.bribevex.Common;
+using com.bribevex.Context.UI;
+using com.bribevex.SDK;
+using com.bribevex.SDK.UI;
 
 namespace com.bribevex.Context.Game.Player
 {

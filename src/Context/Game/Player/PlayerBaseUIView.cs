@@ -1,4 +1,5 @@
 using UnityEngine;
+using com.bribevex.Context.UI;
 
 namespace com.bribevex.Context.Game.Player
 {

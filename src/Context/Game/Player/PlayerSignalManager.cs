@@ -1,4 +1,5 @@
 using strange.extensions.signal.impl;
+using com.bribevex.Common;
 
 namespace com.bribevex.Context.Game.Player
 {

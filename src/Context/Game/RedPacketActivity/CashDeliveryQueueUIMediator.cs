@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using DG.Tweening;
 
 namespace com.bribevex.Context.Game.RedPacketActivity
 {

@@ -11,6 +11,7 @@ using com.bribevex.SDK;
 using com.bribevex.Context.Game.Idiom;
 
 using UnityEngine.Events;
+using com.bribevex.SDK.UI;
 
 namespace com.bribevex.Context.Game.RedPacketActivity
 {

@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using com.bribevex.Common;
+using com.bribevex.SDK;
+using com.bribevex.SDK.UI;
 
 namespace com.bribevex.Context.Game.RedPacketActivity
 {

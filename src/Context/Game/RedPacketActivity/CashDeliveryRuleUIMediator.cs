@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
+using com.bribevex.SDK.UI;
 
 namespace com.bribevex.Context.Game.RedPacketActivity
 {

@@ -13,7 +13,6 @@ using strange.extensions.signal.impl;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UIDefine = com.bribevex.Context.UI.UIDefine;
-using MessageDefine = com.bribevex.Context.Main.MessageDefine;
 using Random = System.Random;
 
 namespace com.bribevex.Context.Game.RedPacketActivity

@@ -74,10 +74,10 @@ namespace com.bribevex.Context.Game.Scene
 
             //由于上个场景存储数据的Model可能会在关闭场景时被销毁，可以不记录场景ID，只预留位置
             if (!Param.IsReturnToOldScene)
-                this.Model.OpenedScenes.Add(new SceneModel.OpenedSceneData()
-                    .SetValue(this.Model.CurrentSceneId, this.UIModel.FullScreenUINames.ToList(), this.UIModel.PopupUINames));
+                this.Model.OpenedScenes.Add(SceneModel.OpenedSceneData
+                    .SetValue(new SceneModel.OpenedSceneData(), this.Model.CurrentSceneId, this.UIModel.FullScreenUINames.ToList(), this.UIModel.PopupUINames));
 
-            Model.GuangBoColumn.SetActiveSilent(false);
+            UIModel.GuangBoColumn.SetActiveSilent(false);
             this.UISignalManager.ShowOrHideSceneBackgroundSignal.Dispatch(false, TypeUtils.GetEnumInvalid<SpriteId>());
             this.UIModel.BattleCanvas.gameObject.SetActiveSilent(false);
 

@@ -29,7 +29,7 @@ namespace com.bribevex.Context.Game.Scene
                     ContextEntranceUtils.StaticStartCoroutine(this.PlayBgmAudio());
                     //动态加载场景
                     this.SignalManager.CommandSignalManager.PreloadSceneSignal.Dispatch();
-                }, waitUntilDone: () => this.Model.IsPreloadComplete);
+                }, isEnd: () => this.Model.IsPreloadComplete);
             this.Model.LoadSceneTaskQueue.Start(this.AfterSceneLoad);
         }
 

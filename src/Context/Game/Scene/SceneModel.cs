@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using com.bribevex.Context.UI.UIDefine;
+using com.bribevex.Context.UI;
 using com.bribevex.Common;
 
 namespace com.bribevex.Context.Game.Scene

@@ -1,6 +1,6 @@
 using strange.extensions.injector.api;
 using com.bribevex.Common;
-using com.bribevex.Context.UI.UIDefine;
+using static com.bribevex.Context.UI.UIDefine;
 using com.bribevex.SDK.Log;
 using com.bribevex.SDK.UI;
 

@@ -3,7 +3,7 @@ using com.bribevex.SDK.UI;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace com.bribevex.Context.Game.UI
+namespace com.bribevex.Context.UI
 {
     public class QiPaoCommand : Context.UI.UIBaseCommand
     {

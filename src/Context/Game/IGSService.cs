@@ -1,0 +1,9 @@
+namespace com.bribevex.Context.Game
+{
+    /// <summary>
+    /// 游戏服务接口
+    /// </summary>
+    public interface IGSService
+    {
+    }
+}
