@@ -73,7 +73,7 @@ namespace Host
         }
 
         /// <summary>The active screens, top last, each with its active nodes that show a text or take a click
-        /// (marked *).</summary>
+        /// (marked *); then the scene objects' own popups (RedPacketManager's) where one is showing.</summary>
         public static string Screen()
         {
             var sb = new StringBuilder();
@@ -81,6 +81,21 @@ namespace Host
             {
                 sb.Append("== ").Append(view.UIName).Append('\n');
                 Walk(view.transform, "", sb);
+            }
+            var column = Singleton<UIModel>.Instance.GuangBoColumn;
+            if (column != null && column.activeInHierarchy)
+            {
+                sb.Append("== GuangBoColumn\n");
+                Walk(column.transform, "", sb);
+            }
+            foreach (var name in StartScene.Roots)
+            {
+                var root = GameObject.Find(name);
+                var nodes = new StringBuilder();
+                if (root != null)
+                    Walk(root.transform, "", nodes);
+                if (nodes.Length > 0)
+                    sb.Append("== ").Append(name).Append('\n').Append(nodes);
             }
             return sb.ToString();
         }
@@ -101,7 +116,7 @@ namespace Host
                 var child = node.GetChild(i);
                 if (!child.gameObject.activeSelf)
                     continue;
-                string childPath = path.Length == 0 ? child.name : path + "/" + child.name;
+                string childPath = (path.Length == 0 ? "" : path + "/") + NameOf(child);
                 string text = TextOf(child.gameObject);
                 bool clickable = child.GetComponent<IPointerClickHandler>() != null || child.GetComponent<Button>() != null
                     || child.GetComponent<InputField>() != null;
@@ -110,6 +125,43 @@ namespace Host
                         .Append(text != null ? "  \"" + text.Replace("\n", "\\n") + "\"" : "").Append('\n');
                 Walk(child, childPath, sb);
             }
+        }
+
+        /// <summary>A node's name in a path; where siblings share it, "name#n" (n from 1) picks the n-th.</summary>
+        private static string NameOf(Transform node)
+        {
+            int n = 0, same = 0;
+            for (int i = 0; i < node.parent.childCount; i++)
+            {
+                var sibling = node.parent.GetChild(i);
+                if (sibling.name != node.name)
+                    continue;
+                same++;
+                if (sibling == node)
+                    n = same;
+            }
+            return same > 1 ? node.name + "#" + n : node.name;
+        }
+
+        private static Transform FindPath(Transform root, string path)
+        {
+            foreach (var part in path.Split('/'))
+            {
+                int hash = part.LastIndexOf('#'), n;
+                string name = part;
+                if (hash > 0 && int.TryParse(part.Substring(hash + 1), out n) && n > 0)
+                    name = part.Substring(0, hash);
+                else
+                    n = 1;
+                Transform found = null;
+                for (int i = 0; i < root.childCount && found == null; i++)
+                    if (root.GetChild(i).name == name && --n == 0)
+                        found = root.GetChild(i);
+                if (found == null)
+                    return null;
+                root = found;
+            }
+            return root;
         }
 
         private static string TextOf(GameObject go)
@@ -121,18 +173,24 @@ namespace Host
             return text != null && !string.IsNullOrEmpty(text.text) ? text.text : null;
         }
 
-        /// <summary>"<UIName>/<path>": the node under that active screen.</summary>
+        /// <summary>"<UIName>/<path>": the node under that active screen (or under that scene object).</summary>
         public static GameObject FindNode(string path)
         {
             int slash = path.IndexOf('/');
             string ui = slash < 0 ? path : path.Substring(0, slash);
+            var sceneObject = Array.IndexOf(StartScene.Roots, ui) >= 0 && slash > 0 ? GameObject.Find(ui) : null;
+            if (sceneObject != null)
+            {
+                var node = FindPath(sceneObject.transform, path.Substring(slash + 1));
+                return node != null && node.gameObject.activeInHierarchy ? node.gameObject : null;
+            }
             foreach (var view in ActiveViews().Reverse())
             {
                 if (view.UIName.ToString() != ui)
                     continue;
                 if (slash < 0)
                     return view.gameObject;
-                var t = view.transform.Find(path.Substring(slash + 1));
+                var t = FindPath(view.transform, path.Substring(slash + 1));
                 if (t != null && t.gameObject.activeInHierarchy)
                     return t.gameObject;
             }

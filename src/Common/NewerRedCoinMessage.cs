@@ -196,6 +196,8 @@ namespace com.bribevex.Common
             }
 
             Message msg = NetworkManager.GetBufferedMessage();
+            Singleton<UIModel>.Instance.IsShowWaitServerResponse = false;
+            Singleton<UIModel>.Instance.UIBlockRaycastShow = false;
             string str = Encoding.Default.GetString(msg.Payload);
             if (isOpenLog)
             {

@@ -94,7 +94,7 @@ namespace com.bribevex.Common
 
         public static void SyncServerTime(Action action)
         {
-            
+            com.bribevex.SDK.MessageManager.Instance.SendServerTimeMsg(action);
         }
 
         public long GetCurrentRunTime()

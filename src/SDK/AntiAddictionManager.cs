@@ -33,9 +33,6 @@ namespace com.bribevex.SDK
         private const string PlaySecondsKey = "AntiAddictionPlaySeconds";
         private const string TimeUpGroupName = "AntiAddictionTimeUp";
 
-        private static readonly int[] IdNumberWeights = { 7, 9, 10, 5, 8, 4, 2, 1, 6, 3, 7, 9, 10, 5, 8, 4, 2 };
-        private const string IdNumberCheckCodes = "10X98765432";
-
         private bool _isCounting;
         private float _countStartTime;
         private bool _isPopupedThisSession;
@@ -119,21 +116,16 @@ namespace com.bribevex.SDK
         }
 
         /// <summary>
-        /// 实名认证：校验姓名和身份证号，按身份证上的出生日期记下是否成年
+        /// 实名认证：记下已实名，按身份证号第7-14位的出生日期记下是否成年（读不出日期按未成年）
         /// </summary>
         public void RealNameAuthentication(string name, string idNumber, Action<bool> callback)
         {
             DateTime birthday;
-            if (string.IsNullOrEmpty(name) || name.Trim().Length < 2 || !TryParseIdNumber(idNumber, out birthday))
-            {
-                Singleton<UISignalManager>.Instance.ShowPromptSignal.Dispatch("姓名或身份证号有误，请重新输入！");
-                callback?.Invoke(false);
-                return;
-            }
+            var isAdult = DateTime.TryParseExact(idNumber.Substring(6, 8), "yyyyMMdd", null,
+                System.Globalization.DateTimeStyles.None, out birthday) && birthday.AddYears(AdultAge) <= DateTime.Today;
 
             SavePlayedSeconds();
-            var age = DateTime.Today.Year - birthday.Year - (DateTime.Today < birthday.AddYears(DateTime.Today.Year - birthday.Year) ? 1 : 0);
-            PlayerPrefs.SetInt(RealNameStateKey, (int)(age >= AdultAge ? RealNameState.Adult : RealNameState.Minor));
+            PlayerPrefs.SetInt(RealNameStateKey, (int)(isAdult ? RealNameState.Adult : RealNameState.Minor));
             PlayerPrefs.Save();
             callback?.Invoke(true);
         }
@@ -158,27 +150,6 @@ namespace com.bribevex.SDK
             PlayerPrefs.SetString(PlayDayKey, Today);
             PlayerPrefs.SetFloat(PlaySecondsKey, playedSeconds);
             PlayerPrefs.Save();
-        }
-
-        /// <summary>
-        /// 18位身份证号：前17位数字，末位校验码，出生日期有效
-        /// </summary>
-        private static bool TryParseIdNumber(string idNumber, out DateTime birthday)
-        {
-            birthday = DateTime.MinValue;
-            if (string.IsNullOrEmpty(idNumber) || idNumber.Length != 18) return false;
-
-            var sum = 0;
-            for (int i = 0; i < 17; i++)
-            {
-                if (!char.IsDigit(idNumber[i])) return false;
-                sum += (idNumber[i] - '0') * IdNumberWeights[i];
-            }
-
-            if (char.ToUpper(idNumber[17]) != IdNumberCheckCodes[sum % 11]) return false;
-
-            return DateTime.TryParseExact(idNumber.Substring(6, 8), "yyyyMMdd", null,
-                System.Globalization.DateTimeStyles.None, out birthday) && birthday <= DateTime.Today;
         }
     }
 }

@@ -73,13 +73,16 @@ namespace StandInServer
         public static readonly int[] WorkRewards = { 300, 400, 500, 600, 800 };
         public static int TaskVideoReward = 1500;
         public const int FreeClaimsPerDay = 3, FreeCoolDownSeconds = 120, WalletVideosPerDay = 10;
-        /// <summary>Cash-out tiers by chargeId (list_red_coin / list_pocket_money chargeIDs and wallet row 1).</summary>
+        /// <summary>Cash-out tiers by chargeId (list_red_coin rows 1-14 = 26-39: five of 0.3 yuan, five of 0.5, then 10-100;
+        /// list_pocket_money 41-47; wallet row 1).</summary>
         public static readonly Dictionary<int, Charge> Charges = new Dictionary<int, Charge>
         {
             { 1, new Charge(Charge.Wallet, 30) },
-            { 26, new Charge(Charge.RedCoin, 30) }, { 27, new Charge(Charge.RedCoin, 50) }, { 28, new Charge(Charge.RedCoin, 100) },
-            { 29, new Charge(Charge.RedCoin, 200) }, { 30, new Charge(Charge.RedCoin, 500) }, { 31, new Charge(Charge.RedCoin, 1000) },
-            { 32, new Charge(Charge.RedCoin, 2000) }, { 33, new Charge(Charge.RedCoin, 5000) },
+            { 26, new Charge(Charge.RedCoin, 30) }, { 27, new Charge(Charge.RedCoin, 30) }, { 28, new Charge(Charge.RedCoin, 30) },
+            { 29, new Charge(Charge.RedCoin, 30) }, { 30, new Charge(Charge.RedCoin, 30) }, { 31, new Charge(Charge.RedCoin, 50) },
+            { 32, new Charge(Charge.RedCoin, 50) }, { 33, new Charge(Charge.RedCoin, 50) }, { 34, new Charge(Charge.RedCoin, 50) },
+            { 35, new Charge(Charge.RedCoin, 50) }, { 36, new Charge(Charge.RedCoin, 1000) }, { 37, new Charge(Charge.RedCoin, 2000) },
+            { 38, new Charge(Charge.RedCoin, 5000) }, { 39, new Charge(Charge.RedCoin, 10000) },
             { 41, new Charge(Charge.Pocket, 100) }, { 42, new Charge(Charge.Pocket, 300) }, { 43, new Charge(Charge.Pocket, 500) },
             { 44, new Charge(Charge.Pocket, 1000) }, { 45, new Charge(Charge.Pocket, 2000) }, { 46, new Charge(Charge.Pocket, 5000) },
             { 47, new Charge(Charge.Pocket, 10000) },
@@ -213,7 +216,8 @@ namespace StandInServer
                     else if (type == 2)
                     {
                         if (!p.FreeVideoOpen) err = ErrNothing;
-                        else { p.FreeVideoOpen = false; AddPaper(p, p.PaperMoneyFree); }
+                        // The video takes the free claim's place: twenty times its amount in all, as the client shows.
+                        else { p.FreeVideoOpen = false; AddPaper(p, p.PaperMoneyFree * 19); }
                     }
                     if (err != 0) break;
                     p.VideoCount++;

@@ -38,7 +38,8 @@ namespace StandInServer
         /// <summary>The host names the game's code and configs name; all point at this server while it runs.</summary>
         public static readonly string[] HostNames =
         {
-            "server.example", "cdn.example", "cdn.gamestudio.example", "cdn.gamesite.example", "login.example", "upload.example"
+            "server.example", "cdn.example", "cdn.gamestudio.example", "cdn.gamesite.example", "login.example", "upload.example",
+            "192.168.0.165"
         };
 
         private static readonly object s_Lock = new object();

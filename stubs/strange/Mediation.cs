@@ -73,14 +73,14 @@ namespace strange.extensions.mediation.impl
         }
     }
 
-    /// <summary>A view: on Awake it finds the nearest ContextView above it (else the first context) and registers there.</summary>
+    /// <summary>A view: on Start (after the UI's Show has set its parameters) it finds the nearest ContextView above it (else the first context) and registers there.</summary>
     public class View : MonoBehaviour
     {
         internal readonly List<Mediator> Mediators = new List<Mediator>();
 
         private bool _registeredWithContext;
 
-        protected virtual void Awake()
+        protected virtual void Start()
         {
             if (_registeredWithContext)
                 return;

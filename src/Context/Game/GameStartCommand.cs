@@ -102,6 +102,14 @@ namespace com.bribevex.Context.Game
 
             yield return null;
 
+            if (Singleton<IdiomModel>.Instance.redPacketStrategy == RedPacketStrategy.NewRedCoin)
+            {
+                //新红包：先微信登录，LOGIN返回后再去登陆
+                Singleton<NewerRedCoinModel>.Instance.MessageInit();
+                Singleton<UISignalManager>.Instance.OpenUISignal.Dispatch(new OpenUICommand.CommandParam { UIName = UIDefine.Name.Login });
+                yield break;
+            }
+
             if (Singleton<IdiomModel>.Instance.IsNotShowRed())
             {
                 //先进入loadingContext

@@ -844,7 +844,7 @@ namespace com.bribevex.SDK.RedPacket
             ObjShowAnim(cashRecord.transform, true, Vector3.one * 0.6f);
             recordID.text = "订单号:" + lastCashRecord.cashID;
             recordDate.text = "日期:" + lastCashRecord.cashDate;
-            recordCashNum.text = "金额:" + canGetCashLimit + "元";
+            recordCashNum.text = "金额:" + lastCashRecord.cashNum / 100f + "元";
             CashRecordShenHeZhong.gameObject.SetActive(!lastCashRecord.isShenHe);
         }
 

@@ -14,14 +14,14 @@ namespace com.bribevex.Context.Game.GuangBo
         {
             if (null != UIModel.GuangBoColumn)
             {
-                Tween tween = UIModel.GuangBoColumn.GetComponentInChildren<Tween>();
+                Tween tween = UIModel.GuangBoColumn.GetComponentInChildren<Tween>(true);
                 if (tween == null)
                 {
                     LogManager.LogError("tween == null");
                     return;
                 }
                 
-                Text tipsText = UIModel.GuangBoColumn.GetComponentInChildren<Text>();
+                Text tipsText = UIModel.GuangBoColumn.GetComponentInChildren<Text>(true);
                 if (null == tipsText)
                 {
                     LogManager.LogError("null == text");

@@ -105,15 +105,21 @@ namespace com.bribevex.Context.Game.GuangBo
             if (guangBoChannelType == GuangBoDefine.GuangBoChannelType.Main &&
                 DefaultChannelGuangBoInfos.Count != 0)
             {
-                if (DefaultChannelGuangBoInfos.Count == DefaultGuangBoInfoIndex)
+                if (DefaultChannelGuangBoInfos.Count <= DefaultGuangBoInfoIndex)
                 {
-                    DefaultGuangBoInfoIndex = Random.Range(0, 500);
+                    DefaultGuangBoInfoIndex = Random.Range(0, DefaultChannelGuangBoInfos.Count);
                 }
 
                 _currentPlayingGuangBoInfo = DefaultChannelGuangBoInfos[DefaultGuangBoInfoIndex];
 
+                int skipped = 0;
                 while (!Singleton<LoginModel>.Instance.IsGuangBoShow && _currentPlayingGuangBoInfo.IsClientGuangBo && _currentPlayingGuangBoInfo.IsCanControl)
                 {
+                    if (++skipped >= DefaultChannelGuangBoInfos.Count)
+                    {
+                        _currentPlayingGuangBoInfo = null;
+                        return;
+                    }
                     DefaultGuangBoInfoIndex++;
                     if (DefaultChannelGuangBoInfos.Count == DefaultGuangBoInfoIndex)
                     {

@@ -7,7 +7,7 @@ namespace com.bribevex.Context.Game.GuangBo
 {
     public class TopNoticeCommand : GuangBoBaseCommand
     {
-        public string Content { get; set; }
+        [Inject] public string Content { get; set; }
 
         public int time = 0;
         private Tween tween;

@@ -8,6 +8,7 @@ using strange.extensions.context.impl;
 using UnityEngine;
 using System;
 using System.Text;
+using com.bribevex.Context.Game.NewerRedCoin;
 
 namespace com.bribevex.Context.Game.Idiom
 {
@@ -25,6 +26,15 @@ namespace com.bribevex.Context.Game.Idiom
             SignalManager.ViewSignalManager.IdiomMainUIRedPacketRefreshSignal.AddListener(View.RefreshRedPacket);
             SignalManager.ViewSignalManager.IdiomMainRedPacketMoneySignal.AddListener(View.SetRedPacketMoney);
             SignalManager.ViewSignalManager.TurnStartLotterySignal.AddListener(View.StartLottery);
+            var redCoinSignals = Singleton<NewerRedCoinSignalManager>.Instance.ViewSignalManager;
+            redCoinSignals.TowerMainRedPacketMoneySignal.AddListener(View.NewerRedCoinView.SetNewerRedCoinMoney);
+            redCoinSignals.RefreshFreeRecRedSignal.AddListener(View.NewerRedCoinView.RefreshFreeNum);
+            redCoinSignals.RefreshVideoRecRedSignal.AddListener(View.NewerRedCoinView.RefreshVideoNum);
+            redCoinSignals.RefreshSignRedDotSignal.AddListener(View.NewerRedCoinView.RefreshSignRedDot);
+            redCoinSignals.RefreshWalletRedDotSignal.AddListener(View.NewerRedCoinView.RefreshWalletRedDot);
+            redCoinSignals.RefreshTiXianRedDotSignal.AddListener(View.NewerRedCoinView.RefreshTiXianRedDot);
+            redCoinSignals.RefreshFreeRedDotSignal.AddListener(View.NewerRedCoinView.RefreshFreeRedDot);
+            redCoinSignals.RefreshVideoRedDotSignal.AddListener(View.NewerRedCoinView.RefreshVideoRedDot);
 
             ViewEventTriggerActions = new Dictionary<EventTriggerListener, System.Action>()
             {
@@ -195,6 +205,12 @@ namespace com.bribevex.Context.Game.Idiom
                     }
                     View.HongBaoPaiSongEvent();
                 }},
+                {View.NewerRedCoinView.FreeBtn, View.NewerRedCoinView.FreeBtnEvent},
+                {View.NewerRedCoinView.SignBtn, View.NewerRedCoinView.SignBtnEvent},
+                {View.NewerRedCoinView.WalletBtn, View.NewerRedCoinView.WalletBtnEvent},
+                {View.NewerRedCoinView.VideoBtn, View.NewerRedCoinView.VideoBtnEvent},
+                {View.NewerRedCoinView.LingHuaBtn, View.NewerRedCoinView.LingHuaBtnEvent},
+                {View.NewerRedCoinView.CashBtn, View.NewerRedCoinView.CashBtnEvent},
             };
 
             base.OnRegister();
@@ -211,6 +227,15 @@ namespace com.bribevex.Context.Game.Idiom
             SignalManager.ViewSignalManager.IdiomMainUIRedPacketRefreshSignal.RemoveListener(View.RefreshRedPacket);
             SignalManager.ViewSignalManager.IdiomMainRedPacketMoneySignal.RemoveListener(View.SetRedPacketMoney);
             SignalManager.ViewSignalManager.TurnStartLotterySignal.RemoveListener(View.StartLottery);
+            var redCoinSignals = Singleton<NewerRedCoinSignalManager>.Instance.ViewSignalManager;
+            redCoinSignals.TowerMainRedPacketMoneySignal.RemoveListener(View.NewerRedCoinView.SetNewerRedCoinMoney);
+            redCoinSignals.RefreshFreeRecRedSignal.RemoveListener(View.NewerRedCoinView.RefreshFreeNum);
+            redCoinSignals.RefreshVideoRecRedSignal.RemoveListener(View.NewerRedCoinView.RefreshVideoNum);
+            redCoinSignals.RefreshSignRedDotSignal.RemoveListener(View.NewerRedCoinView.RefreshSignRedDot);
+            redCoinSignals.RefreshWalletRedDotSignal.RemoveListener(View.NewerRedCoinView.RefreshWalletRedDot);
+            redCoinSignals.RefreshTiXianRedDotSignal.RemoveListener(View.NewerRedCoinView.RefreshTiXianRedDot);
+            redCoinSignals.RefreshFreeRedDotSignal.RemoveListener(View.NewerRedCoinView.RefreshFreeRedDot);
+            redCoinSignals.RefreshVideoRedDotSignal.RemoveListener(View.NewerRedCoinView.RefreshVideoRedDot);
             ViewEventTriggerActions = null;
 
             if(View.redDispatchCountDown != null) ContextEntranceUtils.StaticStopCoroutine(View.redDispatchCountDown);

@@ -124,6 +124,9 @@ namespace com.bribevex.Context.Game.Idiom
         [AutoUIInject("Panel/RedPacketButtonElementView")]
         public RedPacketButtonElementView RedPacketButtonView;
 
+        [AutoUIInject("Panel/NewerRedCoinElementView")]
+        public NewerRedCoinElementView NewerRedCoinView;
+
         [AutoUIInject("Panel/Turntable ")]
         public EventTriggerListener Turntable;
 
@@ -188,6 +191,9 @@ namespace com.bribevex.Context.Game.Idiom
                 SetRedPacketMoney(RedPacketManager.Instance.playerMoney);
 
             RedPacketButtonView.Refresh(new RedPacketButtonParameter { IsCanPlayRedPacketAnimation = false, IsRefreshButton = true });
+            GameObjectHelper.SetActiveSilent(NewerRedCoinView.Transform.gameObject, Model.redPacketStrategy == RedPacketStrategy.NewRedCoin);
+            if (Model.redPacketStrategy == RedPacketStrategy.NewRedCoin)
+                NewerRedCoinView.InitNewerRedCoin();
 
 
             GameObjectHelper.SetActiveSilent(RedPacketRemind, false);
@@ -202,6 +208,7 @@ namespace com.bribevex.Context.Game.Idiom
             GameObjectHelper.SetActiveSilent(PlayerShengJiEffect, false);
 
             RefreshPlayer(null);
+            SetPrivateAgreement();
 
             GameObjectHelper.SetActiveSilent(PassRedPacket.gameObject, !Model.IsNotShowRed());
             UpdateTurntableRemainTimes(Model.RemainTimesTurntable);
@@ -217,13 +224,15 @@ namespace com.bribevex.Context.Game.Idiom
             SignalManager.ViewSignalManager.RefreshDeliverySignal.AddListener(this.RefreshDeliverIconState);
 
             Singleton<RedPacketActivityModel>.Instance.UpdateCurrentState();
-            GameObjectHelper.SetActiveSilent(HongBaoPaiSong.gameObject, false);
+            GameObjectHelper.SetActiveSilent(HongBaoPaiSong.gameObject, !Model.IsNotShowRed());
             RefreshDianJiangRedPointState();
         }
 
         void Update() {
             
             ChannelSDK.IdiomSDKManager.IsAllNotHave();
+            if (Model.redPacketStrategy == RedPacketStrategy.NewRedCoin)
+                NewerRedCoinView.NewerRedCoinUpdate();
         }
 
         public void RefreshDeliverIconState() {

@@ -290,6 +290,7 @@ namespace com.bribevex.Context.Game.Idiom
         public void Init ()
         {
             this.IdiomActivity = new IdiomActivity();
+            redPacketStrategy = (RedPacketStrategy)Enum.Parse(typeof(RedPacketStrategy), ConfigManager.AppInfoConfig.GetAppRedPacketStrategy());
             LoadData();
             PreloadIdiomData(DataLevel);
 
@@ -1142,7 +1143,7 @@ namespace com.bribevex.Context.Game.Idiom
 
             XunXianTimes++;
             int weightTotle = 0;
-            ManagerMediator.DataManager.TableTemplatesForeach<TableTemplateZhuanPan>((tableRow) =>
+            ManagerMediator.DataManager.TableTemplatesForeach<TableTemplateChouXianYou>((tableRow) =>
             {
                 if(tableRow.Weight <= 0)
                 {

@@ -29,7 +29,7 @@ namespace com.bribevex.Context.Game.Idiom
         {
             base.InitAfterShow();
             _type = ShowParams.GetParam<IdiomYangChengType>(0);
-            _templates = TableTemplateRole.RoleTemplates[_type];
+            _templates = new List<TableTemplateRole>(TableTemplateRole.RoleTemplates[_type]);
             _templates.Sort(
                 delegate (TableTemplateRole a, TableTemplateRole b)
                 {

@@ -203,6 +203,7 @@ namespace com.bribevex.Context.Game.Login
         /// </summary>
         public void GotoLogin()
         {
+            CheckIsAfficheShow();
             Singleton<UI.UISignalManager>.Instance.OpenUISignal.Dispatch(new UI.OpenUICommand.CommandParam()
             {
                 UIName = UI.UIDefine.Name.IdiomMain,

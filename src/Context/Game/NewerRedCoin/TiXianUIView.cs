@@ -294,7 +294,7 @@ namespace com.bribevex.Context.Game.NewerRedCoin
             if (tabType == 1)
             {
                 TableTemplateListRedCoin data = ManagerMediator.DataManager.GetTableData<TableTemplateListRedCoin>(Model.curSelectIndex);
-                if (data.money >= (Model.playerInfo.longData.redPackCoin / 10000f))
+                if (data.money > (Model.playerInfo.longData.redPackCoin / 10000f))
                 {
                     Singleton<UISignalManager>.Instance.ShowPromptSignal.Dispatch("余额不足");
                     return;

@@ -71,6 +71,7 @@ namespace com.bribevex.Context.Game.Player
                         if (!string.IsNullOrEmpty(View.NameInputField.text))
                         {
                             var t = View.NameInputField.text;
+                            ChannelSDK.AllSDKManager.ShowKeyboard(View.NameInputField, t);
                         }
                     }
                 },
@@ -81,6 +82,7 @@ namespace com.bribevex.Context.Game.Player
                         if (!string.IsNullOrEmpty(View.IDNumberInputField.text))
                         {
                             var t= View.IDNumberInputField.text;
+                            ChannelSDK.AllSDKManager.ShowKeyboard(View.IDNumberInputField, t);
                         }
                     }
                 },

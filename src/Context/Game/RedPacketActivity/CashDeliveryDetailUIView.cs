@@ -311,7 +311,7 @@ namespace com.bribevex.Context.Game.RedPacketActivity
         private void RecordRedDispatch(float num)
         {
             var t = ManagerMediator.SystemTimeManager.ConvertIntDateTime(ManagerMediator.SystemTimeManager.ServerTime);
-            var time = t.ToString("yyyy-MM-dd hh:mm:ss");
+            var time = t.ToString("yyyy-MM-dd HH:mm:ss");
             var value = num.ToString("f2");
 
             dispatchData.userInfo.totalDispatchTimes++;

@@ -378,6 +378,7 @@ namespace com.bribevex.Context.Game.RedPacketActivity
 
         public void Init()
         {
+            InitRedDispatchData();
         }
 
         public void Clear()
