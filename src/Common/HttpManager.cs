@@ -21,6 +21,7 @@ namespace com.bribevex.Common
                 IFix.WrappersManagerImpl.GetPatch(712).__Gen_Wrap_1(this);
                 return;
             }
+            ContextEntranceUtils.StaticStartCoroutine(WWWUpload());
         }
 
         private IEnumerator WWWUpload()

@@ -694,7 +694,12 @@ namespace com.bribevex.Common
 
         private string MergeAllLogFileIntoOne(string filePath)
         {
-            return string.Empty;
+            if (!Directory.Exists(filePath))
+                return string.Empty;
+            string mergedFilePath = filePath + ".log";
+            foreach (string logFilePath in Directory.GetFiles(filePath, "*.log"))
+                File.AppendAllText(mergedFilePath, File.ReadAllText(logFilePath));
+            return mergedFilePath;
         }
 
         private void DirectoryCreate(string dirName)

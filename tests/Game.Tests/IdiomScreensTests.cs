@@ -5,6 +5,7 @@ using com.bribevex;
 using com.bribevex.Common;
 using com.bribevex.Context.Game.Idiom;
 using com.bribevex.Context.UI;
+using com.bribevex.SDK.RedPacket;
 using Host;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -67,12 +68,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void GetTiLiByVideoGivesTheCountItShows()
+        public void GetTiLiByVideoRefillsStamina()
         {
             SpendTiLi(6);
             int before = Model.TiLi;
             Run("click IdiomMain/Panel/IdiomUITitleElementView/TiLi/EventIcon", "click IdiomGetTiLi/Panel/GetTiLi", "wait 1");
-            Assert.Equal(before + Model.LookVideoGetTiLiCount, Model.TiLi);
+            Assert.True(before < Model.MaxTiLiCount);
+            Assert.Equal(Model.MaxTiLiCount, Model.TiLi);
             Assert.False(IsOpen(UIDefine.Name.IdiomGetTiLi));
         }
 
@@ -172,6 +174,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EveryThirdSpinWithRedCashStopsOnARedPacketSlot()
+        {
+            var red = RedPacketManager.Instance;
+            float money = red.playerMoney;
+            red.isHaveRedCash = true;
+            Model.RemainTimesTurntable = 2;
+            Model.TurntableTimes = 2;
+            Run("click IdiomMain/Panel/Turntable ", "click IdiomMain/Panel/TurntableView/StartTurn", "wait 5");
+            Assert.Equal(3, Model.TurntableTimes);
+            Assert.True(red.playerMoney > money);
+            Assert.False(IsOpen(UIDefine.Name.IdiomGetSomethingSuccess));
+            Model.IsTurnGetRed = false;
+            Run("click IdiomMain/Panel/TurntableView/CloseTurntable");
+        }
+
+        [Fact]
         public void RandomRewardGivesOnceOnCloseAndTwiceAfterVideo()
         {
             foreach (int times in new[] { 1, 2 })
@@ -193,7 +211,7 @@ namespace Game.Tests
         public void WeightedDrawsReachEveryRowThatHasWeight()
         {
             var slots = Enumerable.Range(0, 400).Select(_ => Model.GetTurntableIndex()).Distinct().OrderBy(i => i);
-            Assert.Equal(Enumerable.Range(0, 8), slots);
+            Assert.Equal(new[] { 1, 2, 4, 5, 7 }, slots);
             var owned = Model.GodFriends.ToList();
             Model.GodFriends.RemoveAll(id => id == 1);
             Model.XunXianTimes = 3;

@@ -34,19 +34,19 @@ namespace com.bribevex.Context.UI
 
         private void Init()
         {
-            LeftButtonClickAction = ShowParams.GetParam<Action>(0);
-            RightButtonClickAction = ShowParams.GetParam<Action>(1);
-            Title.text = ShowParams.GetParam(2, string.Empty);
-            TipText.text = ShowParams.GetParam(3, string.Empty);
-            WarningTipText.text = ShowParams.GetParam(4, string.Empty);
-            TableTemplateMessageBox messageBox = ShowParams.GetParam<TableTemplateMessageBox>(5);
-            if (messageBox == null)
+            OpenMessageBoxCommand.CommandParam openParam = ShowParams.GetParam<OpenMessageBoxCommand.CommandParam>();
+            if (openParam == null)
             {
                 return;
             }
 
-            LeftBtnName.text = messageBox.CancelText;
-            RightBtnName.text = messageBox.ConfirmText;
+            LeftButtonClickAction = openParam.CancelAction;
+            RightButtonClickAction = openParam.ConfirmAction;
+            Title.text = openParam.TitleString;
+            TipText.text = openParam.ContentString1;
+            WarningTipText.text = openParam.WarningContentString;
+            LeftBtnName.text = openParam.CancelString;
+            RightBtnName.text = openParam.ConfirmString;
         }
     }
 }

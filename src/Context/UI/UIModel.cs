@@ -239,7 +239,7 @@ namespace com.bribevex.Context.UI
             {
                 if (null == tempUILoadState || null == tempUILoadState.UIView)
                 {
-                    return;
+                    continue;
                 }
 
                 tempUILoadState.UIView.OnTickSignal.Dispatch(deltaTimeInSecond);

@@ -79,7 +79,7 @@ namespace com.bribevex.Context.Game.Idiom
 
         private void showVideoSuccess()
         {
-            Model.SetTiLi(Singleton<IdiomModel>.Instance.LookVideoGetTiLiCount);
+            Model.SetTiLi(Singleton<IdiomModel>.Instance.MaxTiLiCount);
             SignalManager.ViewSignalManager.IdiomMainUIRefreshSignal.Dispatch();
             SignalManager.ViewSignalManager.IdiomFillInTheBlankSuccessUIRefreshSignal.Dispatch();
             Singleton<UISignalManager>.Instance.CloseUISignal.Dispatch(UIName);

@@ -24,7 +24,6 @@ namespace com.bribevex.Context.Game.Scene
 
             ContextEntranceUtils.StaticStartCoroutine(PreloadSceneAsync());
             ContextEntranceUtils.StaticStartCoroutine(PreloadOtherAsync());
-            Model.PreloadedPrefabPools.Clear();
         }
 
         private IEnumerator PreloadSceneAsync()
