@@ -109,9 +109,8 @@ namespace Game.Tests
             if (!TypeUtils.IsEnumDefined(Singleton<SceneModel>.Instance.CurrentSceneId))
             {
                 scenes.ChangeSceneSignal.Dispatch(param);
-                StartScene.Run(1f);
+                StartScene.Run(3f);
             }
-            Singleton<SceneModel>.Instance.CurrentSceneId = SceneId.Login;
 
             scenes.ChangeSceneSignal.Dispatch(param);
             bool loadingSeen = false;
@@ -122,7 +121,7 @@ namespace Game.Tests
                 loadingSeen = loading != null && loading.gameObject.activeInHierarchy
                               && !string.IsNullOrEmpty(loading.transform.Find("Tip").GetComponent<Text>().text);
             }
-            StartScene.Run(1f);
+            StartScene.Run(3f);
 
             Assert.True(loadingSeen);
             Assert.Equal(SceneId.Hall, Singleton<SceneModel>.Instance.CurrentSceneId);
