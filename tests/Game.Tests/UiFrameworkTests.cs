@@ -139,12 +139,17 @@ namespace Game.Tests
             int before = Server.Requests.Count(r => r.Path == "/log/");
 
             Singleton<CommonManager>.Instance.HttpManager.UploadLogFiles();
-            for (int i = 0; i < 150 && Server.Requests.Count(r => r.Path == "/log/") == before; i++)
+            // The LZMA compression runs on a worker thread: give it real time, not only frames.
+            for (int i = 0; i < 1000 && Server.Requests.Count(r => r.Path == "/log/") == before; i++)
+            {
                 StartScene.Frame();
+                System.Threading.Thread.Sleep(5);
+            }
             StartScene.Run(0.5f);
 
-            var uploaded = Directory.GetFiles(Server.UploadFolder, "*.log.lzma", SearchOption.AllDirectories)
-                .OrderByDescending(File.GetLastWriteTimeUtc).Take(4).ToArray();
+            var uploaded = Server.Requests.Where(r => r.Path == "/log/").Skip(before)
+                .SelectMany(r => Directory.GetFiles(Server.UploadFolder, "*.log.lzma", SearchOption.AllDirectories).Where(f => r.Reply.Contains(Path.GetFileName(f))))
+                .ToArray();
             Assert.Contains(uploaded, file =>
             {
                 string text = Path.GetTempFileName();
