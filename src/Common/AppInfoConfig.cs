@@ -244,19 +244,6 @@ namespace com.bribevex.Common
 			return appInfo.ShowActive.Trim () != "0";
 		}
 
-		/// <summary>
-		/// 红包玩法（IdiomModel.RedPacketStrategy的名字），没配时为RedPacket150Yuan
-		/// </summary>
-		public string GetAppRedPacketStrategy()
-		{
-			string packageName = NativeCodeGlobalInterface.GetPackageName();
-			var appInfo = GetAppByBundleID (packageName.Trim ());
-			if (appInfo == null || string.IsNullOrEmpty (appInfo.RedPacketStrategy)) {
-				return "RedPacket150Yuan";
-			}
-			return appInfo.RedPacketStrategy.Trim ();
-		}
-
 		//是否是下一版
 		public bool IsNextVersion()
 		{
@@ -324,7 +311,6 @@ namespace com.bribevex.Common
 			public string ShowActive;
 			public string OpenRedCoinViewTime;//翻牌间隔时间
 			public string OpenAdByRedViewCount;//几次翻牌开启广告
-			public string RedPacketStrategy;//红包玩法：NewRedCoin或RedPacket150Yuan
 
 			public void initDefaultData()
 			{

@@ -38,7 +38,7 @@ namespace com.bribevex.SDK
         /// <summary>
         /// 实例化到父节点下，保留预设的本地位置、旋转、缩放
         /// </summary>
-        public static GameObject Instantiate(GameObject prefab, Transform parent, string resourcePath = null)
+        public static GameObject Instantiate(this GameObject prefab, Transform parent, string resourcePath = null)
         {
             if (null == prefab)
             {

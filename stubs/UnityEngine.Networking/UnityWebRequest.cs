@@ -88,7 +88,6 @@ namespace UnityEngine.Networking
             }
         }
 
-        public long responseCode { get { return isDone ? m_Response.Code : 0; } }
         public string error { get { return isDone ? m_Response.Error : null; } }
         public bool isNetworkError { get { return isDone && m_Response.NetworkError; } }
         public bool isHttpError { get { return isDone && !m_Response.NetworkError && m_Response.Code >= 400; } }

@@ -64,7 +64,6 @@ namespace UnityEngine
         internal Material() { }
         public void SetTexture(string name, Texture value) { if (name == "_MainTex") mainTexture = value; }
         public void SetTextureOffset(string name, Vector2 value) { }
-        public void SetColor(string name, Color value) { if (name == "_Color") color = value; }
         public void SetFloat(string name, float value) { }
     }
 

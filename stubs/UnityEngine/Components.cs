@@ -18,10 +18,7 @@ namespace UnityEngine
 
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
         public float fieldOfView { get; set; } = 60f;
-        public float orthographicSize { get; set; } = 5f;
-        public bool orthographic { get; set; }
         public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
         public Color backgroundColor { get; set; }
         public RenderTexture targetTexture { get; set; }
         public int pixelWidth { get { return (int)(rect.width * (targetTexture != null ? targetTexture.width : Screen.width)); } }
@@ -39,28 +36,11 @@ namespace UnityEngine
         }
     }
 
-    public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
-
     public sealed class Canvas : Behaviour
     {
-        public RenderMode renderMode { get; set; }
         public Camera worldCamera { get; set; }
         public string sortingLayerName { get; set; } = "Default";
-        public int sortingLayerID { get; set; }
         public int sortingOrder { get; set; }
-        public bool overrideSorting { get; set; }
-        public float planeDistance { get; set; } = 100f;
-        public float scaleFactor { get; set; } = 1f;
-        public bool isRootCanvas { get { return transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null; } }
-        public Canvas rootCanvas
-        {
-            get
-            {
-                var all = GetComponentsInParent<Canvas>(true);
-                return all.Length > 0 ? all[all.Length - 1] : this;
-            }
-        }
-        public static void ForceUpdateCanvases() { }
     }
 
     public sealed class CanvasGroup : Behaviour
@@ -83,11 +63,6 @@ namespace UnityEngine
             localPoint = rect.InverseTransformPoint(world);
             return true;
         }
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
-        {
-            ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out var local);
-            return rect.rect.Contains(local);
-        }
     }
 
     public class Renderer : Component
@@ -95,7 +70,6 @@ namespace UnityEngine
         private Material m_Material;
         public bool enabled { get; set; } = true;
         public Material material { get { return m_Material ?? (m_Material = new Material { name = name + " (Instance)" }); } set { m_Material = value; } }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
     }
@@ -108,7 +82,6 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        public int positionCount { get; set; }
         public void SetPosition(int index, Vector3 position) { }
     }
 
@@ -126,28 +99,21 @@ namespace UnityEngine
         private bool m_Playing;
         public int particleCount { get { return 0; } }
         public bool isPlaying { get { return m_Playing; } }
-        public bool isStopped { get { return !m_Playing; } }
         public void Play() { Play(true); }
         public void Play(bool withChildren) { m_Playing = true; }
         public void Stop() { Stop(true); }
         public void Stop(bool withChildren) { m_Playing = false; }
         public void Pause() { m_Playing = false; }
         public void Clear() { }
-        public void Simulate(float t) { }
     }
 
     public class Animator : Behaviour
     {
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public float speed { get; set; } = 1f;
         public void Rebind() { }
         public void Update(float deltaTime) { }
         public void Play(string stateName) { }
         public void Play(string stateName, int layer) { }
         public void Play(string stateName, int layer, float normalizedTime) { }
-        public void SetTrigger(string name) { }
-        public void SetBool(string name, bool value) { }
-        public void SetInteger(string name, int value) { }
         public void SetFloat(string name, float value) { }
     }
 
@@ -167,7 +133,6 @@ namespace UnityEngine
         public void Stop() { _playing = false; }
         public void Pause() { _playing = false; }
         public void UnPause() { _playing = clip != null; }
-        public void PlayOneShot(AudioClip clip) { }
     }
 
     public sealed class AudioListener : Behaviour
@@ -187,7 +152,6 @@ namespace UnityEngine
     {
         public Vector3 origin, direction;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float distance) { return origin + direction * distance; }
     }
 
     public struct RaycastHit

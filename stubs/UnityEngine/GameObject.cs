@@ -171,12 +171,6 @@ namespace UnityEngine
             foreach (var go in UnityStandIn.Player.AllActive()) if (go.m_Tag == tag) return go;
             return null;
         }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (var go in UnityStandIn.Player.AllActive()) if (go.m_Tag == tag) list.Add(go);
-            return list.ToArray();
-        }
         #endregion
     }
 }

@@ -18,10 +18,8 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) { UnityStandIn.Player.StopCoroutines(this, c => c == routine); }
         public void StopCoroutine(IEnumerator routine) { UnityStandIn.Player.StopCoroutines(this, c => c.m_Routine == routine); }
         public void StopCoroutine(string methodName) { UnityStandIn.Player.StopCoroutines(this, c => c.m_MethodName == methodName); }
-        public void StopAllCoroutines() { UnityStandIn.Player.StopCoroutines(this, c => true); }
 
         public void Invoke(string methodName, float time) { UnityStandIn.Player.AddInvoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { UnityStandIn.Player.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { UnityStandIn.Player.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { UnityStandIn.Player.CancelInvoke(this, methodName); }
         public bool IsInvoking(string methodName) { return UnityStandIn.Player.IsInvoking(this, methodName); }

@@ -17,7 +17,6 @@ namespace UnityEngine
             set { if (this is Component c && c.m_GameObject != null) c.m_GameObject.m_Name = value ?? ""; else m_Name = value ?? ""; }
         }
 
-        public int GetInstanceID() { return m_InstanceID; }
 
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
         public override bool Equals(object other) { return other is Object o ? this == o : (other == null && !this); }

@@ -40,10 +40,8 @@ namespace UnityStandIn
         public static void Step(float dt)
         {
             Time.s_FrameCount++;
-            Time.s_UnscaledDelta = dt;
             Time.s_DeltaTime = dt * Time.timeScale;
             Time.s_Time += Time.s_DeltaTime;
-            Time.s_Unscaled += dt;
             Time.s_Realtime += dt;
 
             foreach (var mb in s_Live.ToArray())
@@ -72,8 +70,6 @@ namespace UnityStandIn
 
         /// <summary>Presses a key (or Mouse0+n for mouse button n) for the next frame: Input.GetKeyUp/GetKeyDown see it during that Step.</summary>
         public static void PressKey(KeyCode key) { Input.Press(key); }
-        /// <summary>Adds a touch for the next frame.</summary>
-        public static void AddTouch(Touch touch) { Input.Touch(touch); }
 
         /// <summary>Runs frames of <paramref name="dt"/> seconds until <paramref name="seconds"/> of game time passed.</summary>
         public static void Run(float seconds, float dt = 1f / 30f)
@@ -120,7 +116,7 @@ namespace UnityStandIn
         {
             foreach (var go in s_Roots.ToArray()) MarkDestroyed(go);
             s_Roots.Clear(); s_Live.Clear(); s_Coroutines.Clear(); s_Invokes.Clear(); s_PendingDestroy.Clear();
-            Time.s_Time = Time.s_DeltaTime = Time.s_Unscaled = Time.s_UnscaledDelta = Time.s_Realtime = 0;
+            Time.s_Time = Time.s_DeltaTime = Time.s_Realtime = 0;
             Time.s_FrameCount = 0;
             Time.timeScale = 1f;
             PlayerPrefs.Forget();

@@ -56,7 +56,6 @@ namespace UnityEngine
         public static ResourceRequest LoadAsync<T>(string path) where T : Object { return new ResourceRequest(Load(path, typeof(T))); }
         public static ResourceRequest LoadAsync(string path) { return new ResourceRequest(Load(path)); }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(0); }
-        public static void UnloadAsset(Object assetToUnload) { }
 
         internal static void Forget() { s_Cache.Clear(); }
 

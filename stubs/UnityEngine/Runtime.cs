@@ -54,7 +54,6 @@ namespace UnityEngine
         public static string identifier { get { return UnityStandIn.Settings.Identifier; } }
         public static string version { get { return UnityStandIn.Settings.VersionName; } }
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
 
         /// <summary>Settings.PersistentDataPath, else a per-user folder named after the identifier (created on first use).</summary>
         public static string persistentDataPath
@@ -120,7 +119,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position, deltaPosition;
         public TouchPhase phase;
     }
@@ -133,16 +131,11 @@ namespace UnityEngine
 
         public static int touchCount { get { return s_Touches.Count; } }
         public static Touch GetTouch(int index) { return s_Touches[index]; }
-        public static Vector3 mousePosition { get; set; }
-        public static bool GetKey(KeyCode key) { return false; }
         public static bool GetKeyDown(KeyCode key) { return s_Up.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return s_Up.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return s_Up.Contains(KeyCode.Mouse0 + button); }
 
         internal static void Press(KeyCode key) { s_Up.Add(key); }
-        internal static void Touch(Touch touch) { s_Touches.Add(touch); }
         internal static void EndFrame() { s_Up.Clear(); s_Touches.Clear(); }
         internal static void Forget() { EndFrame(); }
     }

@@ -8,14 +8,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get { return SceneManager.s_Name; } }
-        public bool isLoaded { get { return true; } }
-        public int rootCount { get { return UnityStandIn.Player.RootObjects.Count; } }
-        public GameObject[] GetRootGameObjects()
-        {
-            var roots = new GameObject[UnityStandIn.Player.RootObjects.Count];
-            for (int i = 0; i < roots.Length; i++) roots[i] = UnityStandIn.Player.RootObjects[i];
-            return roots;
-        }
     }
 
     /// <summary>Loading a scene (Single) destroys the roots not kept by DontDestroyOnLoad; the load is done on the next frame.</summary>
@@ -24,7 +16,6 @@ namespace UnityEngine.SceneManagement
         internal static string s_Name = "Shell";
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
-        public static Scene GetActiveScene() { return new Scene(); }
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
         public static void LoadScene(string sceneName, LoadSceneMode mode)
         {

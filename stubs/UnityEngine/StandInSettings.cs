@@ -14,7 +14,6 @@ namespace UnityStandIn
         /// <summary>Application.identifier (the package name).</summary>
         public static string Identifier = "com.idiom.redpacket";
         /// <summary>The app version the phone reports.</summary>
-        public static int VersionCode = 1;
         public static string VersionName = "1.0.0";
         /// <summary>Host names the code names that cannot be had here, mapped to "host:port" (the stand-in server on loopback).</summary>
         public static readonly Dictionary<string, string> HostMap = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);

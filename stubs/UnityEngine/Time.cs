@@ -3,20 +3,15 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static float s_Time, s_DeltaTime, s_Unscaled, s_UnscaledDelta, s_Realtime;
+        internal static float s_Time, s_DeltaTime, s_Realtime;
         internal static int s_FrameCount;
 
         public static float time { get { return s_Time; } }
         public static float deltaTime { get { return s_DeltaTime; } }
-        public static float unscaledTime { get { return s_Unscaled; } }
-        public static float unscaledDeltaTime { get { return s_UnscaledDelta; } }
-        public static float smoothDeltaTime { get { return s_DeltaTime; } }
-        public static float timeSinceLevelLoad { get { return s_Time; } }
         /// <summary>Follows the driver's steps (not the wall clock), so runs are repeatable.</summary>
         public static float realtimeSinceStartup { get { return s_Realtime; } }
         public static int frameCount { get { return s_FrameCount; } }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
     }
 }

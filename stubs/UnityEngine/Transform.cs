@@ -47,14 +47,7 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string n) { return Find(n); }
-        public bool IsChildOf(Transform parent)
-        {
-            for (var t = this; t != null; t = t.m_Parent) if (t == parent) return true;
-            return false;
-        }
 
-        public int GetSiblingIndex() { return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this); }
         public void SetSiblingIndex(int index)
         {
             if (m_Parent == null) return;
@@ -63,8 +56,6 @@ namespace UnityEngine
             list.Insert(Mathf.Clamp(index, 0, list.Count), this);
         }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void DetachChildren() { foreach (var c in m_Children.ToArray()) c.SetParent(null); }
         #endregion
 
         #region placement
@@ -101,7 +92,6 @@ namespace UnityEngine
         }
         public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
         public void LookAt(Transform target) { LookAt(target.position); }
-        public void Translate(Vector3 translation) { position += translation; }
         #endregion
     }
 
@@ -148,22 +138,5 @@ namespace UnityEngine
             }
         }
 
-        public enum Axis { Horizontal = 0, Vertical = 1 }
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            var parentSize = m_Parent is RectTransform p ? p.rect.size : Vector2.zero;
-            int i = (int)axis;
-            var s = sizeDelta;
-            s[i] = size - parentSize[i] * (anchorMax[i] - anchorMin[i]);
-            sizeDelta = s;
-        }
-        public void GetWorldCorners(Vector3[] fourCornersArray)
-        {
-            var r = rect;
-            fourCornersArray[0] = TransformPoint(new Vector3(r.xMin, r.yMin));
-            fourCornersArray[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
-            fourCornersArray[2] = TransformPoint(new Vector3(r.xMax, r.yMax));
-            fourCornersArray[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
-        }
     }
 }

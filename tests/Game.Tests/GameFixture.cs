@@ -15,6 +15,8 @@ namespace Game.Tests
         public GameFixture()
         {
             UnityStandIn.Settings.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+            DateTime noon = DateTime.Today.AddHours(12), start = DateTime.Now;
+            StandInServer.Server.Now = () => noon + (DateTime.Now - start);
             Booted = StartScene.Boot();
         }
 

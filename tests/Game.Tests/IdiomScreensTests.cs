@@ -40,13 +40,6 @@ namespace Game.Tests
 
         private static T View<T>() where T : UIView => Commands.ActiveViews().OfType<T>().Last();
 
-        /// <summary>Opens a screen as its caller in the game does.</summary>
-        private static void Open(UIDefine.Name name, params object[] showParams)
-        {
-            Singleton<UISignalManager>.Instance.OpenUISignal.Dispatch(new OpenUICommand.CommandParam { UIName = name, ShowParams = showParams });
-            StartScene.Run(0.5f);
-        }
-
         private static T Row<T>(int id) where T : TableTemplateBase => ManagerMediator.DataManager.GetTableData<T>(id);
 
         private static int ItemCount(int itemId) =>
@@ -82,18 +75,17 @@ namespace Game.Tests
         public void BuyHintWithGoldAndDeblockByVideoGrantAndSave()
         {
             Model.Gold = 60;
-            int hints = Model.HintCount, deblocks = Model.DeblockingCount;
-            Open(UIDefine.Name.IdiomBuy, 1);
-            Run("click IdiomBuy/Panel/Buy");
+            Model.TiLi = System.Math.Max(Model.TiLi, 1);
+            Model.HintCount = Model.DeblockingCount = 0;
+            Run("click IdiomMain/Panel/GoToAnswer", "wait 1.5", "click IdiomFillInTheBlank/Panel/Hint", "click IdiomBuy/Panel/Buy");
             Assert.Equal(10, Saved.Gold);
-            Assert.Equal(hints + 1, Saved.HintCount);
+            Assert.Equal(1, Saved.HintCount);
             Assert.Contains("x1", Commands.Screen());
             Run("click IdiomGetSomethingSuccess/Panel/Ok");
 
-            Open(UIDefine.Name.IdiomBuy, 2);
-            Run("click IdiomBuy/Panel/FreeGet", "wait 1.5");
-            Assert.Equal(deblocks + 1, Saved.DeblockingCount);
-            Run("click IdiomGetSomethingSuccess/Panel/Ok");
+            Run("click IdiomFillInTheBlank/Panel/Deblocking", "click IdiomBuy/Panel/FreeGet", "wait 1.5");
+            Assert.Equal(1, Saved.DeblockingCount);
+            Run("click IdiomGetSomethingSuccess/Panel/Ok", "click IdiomFillInTheBlank/Quit");
             Assert.False(IsOpen(UIDefine.Name.IdiomGetSomethingSuccess));
         }
 
@@ -127,10 +119,14 @@ namespace Game.Tests
         [Fact]
         public void XunXianDrawMakesANewXianYouFriendAndSaves()
         {
+            int level = Model.Level;
             Model.GodFriends.RemoveAll(id => id == 1 || id == 2);
             Model.XunXianTimes = 0;
-            Open(UIDefine.Name.IdiomXunXian);
-            Run("click IdiomXunXian/Panel/Buttons/Xun1");
+            Model.Level = 4;
+            Model.RoleLevel = Model.HomeLevel = 2;
+            View<IdiomMainUIView>().RefreshPlayer(null);
+            Run("click IdiomMain/Panel/Promote", "click IdiomXunXian/Panel/Buttons/Xun1");
+            Model.Level = level;
             int friend = Saved.GodFriends.Single(id => id == 1 || id == 2);
             Assert.Equal(0, Saved.GodFriendsChipNum[friend]);
             Assert.Equal(1, Saved.XunXianTimes);

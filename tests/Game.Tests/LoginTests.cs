@@ -277,11 +277,15 @@ namespace Game.Tests
                 CloseAll(UIDefine.Name.RealNameAuthentication);
             }
 
-            foreach (var action in new[] { "rotate", "tuiaReward", "splashAD", "TuoKeCallback" })
-            {
-                target.SendMessage("OnSDKCallBack", "{\"action\":\"" + action + "\",\"result\":0,\"gold\":5,\"key\":\"reward\",\"value\":\"loaded\"}");
-                Assert.Equal(action, Singleton<LoginModel>.Instance.SDKData.action);
-            }
+            var tuoKe = new com.bribevex.ChannelSDK.TuoKeADManager();
+            tuoKe.loadVideo();
+            target.SendMessage("OnSDKCallBack", "{\"action\":\"TuoKeCallback\",\"result\":0,\"key\":\"reward\",\"value\":\"loaded\"}");
+            Assert.True(tuoKe.isVideoReady());
+
+            int calls = Phone.Calls.Count;
+            target.SendMessage("OnSDKCallBack", "{\"action\":\"splashAD\",\"result\":0}");
+            StartScene.Run(0.5f);
+            Assert.Contains(Phone.Calls.Skip(calls), c => c.ToString().Contains("tdReport, {\"id\":\"Full_Screen\"") && c.ToString().Contains("BackApp"));
         }
 
         [Fact]
@@ -291,6 +295,14 @@ namespace Game.Tests
             Assert.Equal("ios-7", Singleton<LoginModel>.Instance.AccountId);
             Assert.Equal(com.bribevex.ChannelSDK.IOSPlatform.IOSQUICK, com.bribevex.ChannelSDK.AllIOSSDKManager.PlatformId);
             Assert.True(com.bribevex.ChannelSDK.AllIOSSDKManager.haveLogin);
+
+            bool relogin = false;
+            Action listen = () => relogin = true;
+            var signals = Singleton<LoginSignalManager>.Instance.CommandSignalManager;
+            signals.ReloginSignal.AddListener(listen);
+            AllIOSSDKCallBack.OnSDKCallBack("{\"action\":\"logout\",\"result\":0}");
+            signals.ReloginSignal.RemoveListener(listen);
+            Assert.True(relogin);
         }
     }
 }

@@ -105,6 +105,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ExchangeRecordWithNoDrawsShowsTheEmptyRecordScreen()
+        {
+            var draws = ServerPlayer().Draws;
+            ServerPlayer().Draws = new List<Payout>();
+            _commands.Run("click IdiomMain/Panel/RedPacket/Button");
+            _commands.Run("click RedPacketTiXian/Panel/CurMoney/TiXian");
+            ServerPlayer().Draws = draws;
+            Assert.Contains("== RedPacketTiXianJiLu\n    Panel/Title  \"提现记录\"\n    Panel/Empty  \"暂无提现记录\"", Commands.Screen());
+            _commands.Run("click RedPacketTiXianJiLu/Panel/Close");
+            _commands.Run("click RedPacketTiXian/Panel/Back");
+        }
+
+        [Fact]
         public void ExchangeFormRefusesAShortPhoneNumber()
         {
             var rpm = RedPacketManager.Instance;
@@ -130,7 +143,8 @@ namespace Game.Tests
         public void DeliveryRoundMovesWaitingOpeningEndedByServerTime()
         {
             var model = Singleton<RedPacketActivityModel>.Instance;
-            var today = DateTime.Today;
+            var now = Server.Now;
+            var today = now().Date;
             var seen = new List<RedDispatchState>();
             try
             {
@@ -149,11 +163,12 @@ namespace Game.Tests
             }
             finally
             {
-                Server.Now = () => DateTime.Now;
+                Server.Now = now;
                 model.UpdateCurrentState();
                 StartScene.Run(0.5f);
             }
         }
+
         [Fact]
         public void DrawsCannotBeAddedWhileARoundIsOpening()
         {
@@ -161,9 +176,10 @@ namespace Game.Tests
             var prompts = new List<string>();
             Action<string> listen = prompts.Add;
             Singleton<UISignalManager>.Instance.ShowPromptSignal.AddListener(listen);
+            var now = Server.Now;
             try
             {
-                Server.Now = () => DateTime.Today.AddHours(10.1);
+                Server.Now = () => now().Date.AddHours(10.1);
                 model.UpdateCurrentState();
                 StartScene.Run(0.5f);
                 int draws = model.redDispatchData.roundDatas[1].remainDrawTimes;
@@ -179,7 +195,7 @@ namespace Game.Tests
             finally
             {
                 Singleton<UISignalManager>.Instance.ShowPromptSignal.RemoveListener(listen);
-                Server.Now = () => DateTime.Now;
+                Server.Now = now;
                 model.UpdateCurrentState();
                 StartScene.Run(0.5f);
             }

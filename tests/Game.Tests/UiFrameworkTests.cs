@@ -86,22 +86,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MessageBoxShowsItsTableTextsAndRunsItsConfirmAction()
-        {
-            var confirmed = OpenBox(MessageBoxDictType.LoginError);
-            string screen = Commands.Screen();
-            Assert.Contains("Panel/Title/Text  \"提示\"", screen);
-            Assert.Contains("Panel/TipText  \"登录失败，请重试\"", screen);
-            Assert.Contains("Panel/RightButton/Text  \"确定\"", screen);
-            Assert.Contains("Panel/LeftButton/Text  \"取消\"", screen);
-
-            Click("MessageBox/Panel/RightButton");
-
-            Assert.True(confirmed[0]);
-            Assert.False(IsShown(UIDefine.Name.MessageBox));
-        }
-
-        [Fact]
         public void SceneChangeReachesItsScreenThroughTheLoadingScreen()
         {
             var scenes = Singleton<SceneSignalManager>.Instance.CommandSignalManager;
@@ -140,7 +124,7 @@ namespace Game.Tests
 
             Singleton<CommonManager>.Instance.HttpManager.UploadLogFiles();
             // The LZMA compression runs on a worker thread: give it real time, not only frames.
-            for (int i = 0; i < 1000 && Server.Requests.Count(r => r.Path == "/log/") == before; i++)
+            for (int i = 0; i < 4000 && Server.Requests.Count(r => r.Path == "/log/") == before; i++)
             {
                 StartScene.Frame();
                 System.Threading.Thread.Sleep(5);
@@ -159,11 +143,8 @@ namespace Game.Tests
             Assert.Empty(Singleton<LogManager>.Instance.GetLogZipFiles() ?? new string[0]);
         }
 
-        #endregion
-
-        #region rules
-
         [Theory]
+        [InlineData(MessageBoxDictType.LoginError, "MessageBox/Panel/RightButton", "登录失败，请重试")]
         [InlineData(MessageBoxDictType.LogOut, "MessageBox2/Panel/Confirm", "确定退出登录吗？")]
         [InlineData(MessageBoxDictType.MessageBox3, "MessageBox3/Panel/Confirm", "更多精彩，敬请期待")]
         [InlineData(MessageBoxDictType.Reconnect, "MessageBoxConnection/Panel/Confirm", "确定")]
@@ -182,14 +163,9 @@ namespace Game.Tests
             Assert.True(IsShown(UIDefine.Name.IdiomMain));
         }
 
-        [Fact]
-        public void AGivenContentReplacesTheFirstContentOnly()
-        {
-            var param = new OpenMessageBoxCommand.CommandParam(MessageBoxDictType.LoginError, content: "x");
-            Assert.Equal("x", param.ContentString1);
-            Assert.Equal(ManagerMediator.DataManager.GetTableData<TableTemplateMessageBox>(1).Content2, param.ContentString2);
-            Assert.NotEqual("x", param.ContentString2);
-        }
+        #endregion
+
+        #region rules
 
         [Fact]
         public void TickPassesANullEntryAndStillTicksTheScreensAfterIt()

@@ -271,7 +271,7 @@ namespace com.bribevex.Context.UI
                 return;
             }
 
-            GameObject canvasGameObject = GameObjectHelper.Instantiate(cacheCanvas.gameObject, Canvas.transform.parent);
+            GameObject canvasGameObject = cacheCanvas.gameObject.Instantiate(Canvas.transform.parent);
             if (null == canvasGameObject)
             {
                 LogManager.LogError(UIName, "无法得到Canvas:", newSortingLayerType);

@@ -290,7 +290,6 @@ namespace com.bribevex.Context.Game.Idiom
         public void Init ()
         {
             this.IdiomActivity = new IdiomActivity();
-            redPacketStrategy = (RedPacketStrategy)Enum.Parse(typeof(RedPacketStrategy), ConfigManager.AppInfoConfig.GetAppRedPacketStrategy());
             LoadData();
             PreloadIdiomData(DataLevel);
 
