@@ -53,6 +53,11 @@ namespace Host
                         path = cut < 0 ? rest : rest.Substring(0, cut);
                         text = cut < 0 ? "" : rest.Substring(cut + 1);
                     }
+                    if (Singleton<UIModel>.Instance.UIBlockRaycastShow)
+                    {
+                        _out.WriteLine("blocked: the game's input blocker is up");
+                        return true;
+                    }
                     var node = FindNode(path);
                     if (node == null)
                     {
@@ -73,7 +78,8 @@ namespace Host
         }
 
         /// <summary>The active screens, top last, each with its active nodes that show a text or take a click
-        /// (marked *); then the scene objects' own popups (RedPacketManager's) where one is showing.</summary>
+        /// (marked *); then the top layer's nodes (UITop: prompts, the broadcast column) and the scene objects' own
+        /// popups (RedPacketManager's) where one is showing.</summary>
         public static string Screen()
         {
             var sb = new StringBuilder();
@@ -82,12 +88,10 @@ namespace Host
                 sb.Append("== ").Append(view.UIName).Append('\n');
                 Walk(view.transform, "", sb);
             }
-            var column = Singleton<UIModel>.Instance.GuangBoColumn;
-            if (column != null && column.activeInHierarchy)
-            {
-                sb.Append("== GuangBoColumn\n");
-                Walk(column.transform, "", sb);
-            }
+            var top = new StringBuilder();
+            Walk(Singleton<UIModel>.Instance.GetCanvas(SortingLayerType.UITop).transform, "", top);
+            if (top.Length > 0)
+                sb.Append("== UITop\n").Append(top);
             foreach (var name in StartScene.Roots)
             {
                 var root = GameObject.Find(name);

@@ -42,6 +42,8 @@ namespace com.bribevex.SDK
                 IFix.WrappersManagerImpl.GetPatch(2830).__Gen_Wrap_0(this, message);
                 return;
             }
+            Singleton<UIModel>.Instance.IsShowWaitServerResponse = false;
+            Singleton<UIModel>.Instance.UIBlockRaycastShow = false;
             string payload = System.Text.Encoding.Default.GetString(message.Payload);
             ActivityGCBase ret = JsonUtility.FromJson<ActivityGCBase>(payload);
             errorCode = ret.errorCode;

@@ -45,12 +45,15 @@ namespace Game.Tests
             StartScene.Run(0.5f);
         }
 
-        /// <summary>Fills the open cells rightly; the success screen opens (after the red envelope the game may offer first).</summary>
+        /// <summary>Fills the open cells rightly (the input blocker then refuses a click); the success screen opens (after the red envelope the game may offer first).</summary>
         private static IdiomFillInTheBlankSuccessUIView Solve(IdiomFillInTheBlankUIView view)
         {
             foreach (int cell in view.Data.Answers.ToList())
                 if (!view.Data.IdiomWords[cell].IsDone)
                     Fill(view, cell, view.Data.IdiomWords[cell].Word);
+            var said = new System.IO.StringWriter();
+            new Commands(said).Run("click IdiomFillInTheBlank/Panel/Hint");
+            Assert.StartsWith("blocked", said.ToString());
             StartScene.Run(3f);
             var close = GameObject.Find("RedPacketManager").transform.Find("RedEnvelope/WaitOpen/Close").gameObject;
             if (close.activeInHierarchy)

@@ -74,10 +74,15 @@ namespace Game.Tests
         [Fact]
         public void BuyHintWithGoldAndDeblockByVideoGrantAndSave()
         {
-            Model.Gold = 60;
+            Model.Gold = 10;
             Model.TiLi = System.Math.Max(Model.TiLi, 1);
             Model.HintCount = Model.DeblockingCount = 0;
             Run("click IdiomMain/Panel/GoToAnswer", "wait 1.5", "click IdiomFillInTheBlank/Panel/Hint", "click IdiomBuy/Panel/Buy");
+            string screen = Commands.Screen();
+            Assert.Contains("金币不足", screen.Substring(screen.IndexOf("== UITop")));
+            Assert.Equal(0, Model.HintCount);
+            Model.Gold = 60;
+            Run("click IdiomBuy/Panel/Buy");
             Assert.Equal(10, Saved.Gold);
             Assert.Equal(1, Saved.HintCount);
             Assert.Contains("x1", Commands.Screen());
