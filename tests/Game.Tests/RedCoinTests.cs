@@ -155,8 +155,12 @@ namespace Game.Tests
             Click("GetCoinReward/Bg/RecBtn");
 
             int videos = Model.GetVideoRecRedNum();
-            StartScene.Run(ConfigManager.AppInfoConfig.GetOpenRedCoinTime() + 1);
+            Model.curTime = 0;
+            Click("IdiomMain/Panel/GoToAnswer", 1.5f);
+            StartScene.Run(ConfigManager.AppInfoConfig.GetOpenRedCoinTime());
+            Assert.True(Shown(UIDefine.Name.IdiomFillInTheBlank));
             Assert.True(Shown(UIDefine.Name.GetRedCoin));
+            Assert.Equal(videos + 1, Model.GetVideoRecRedNum());
             amount = int.Parse(Commands.FindNode("GetRedCoin/Bg/Reward/Num").GetComponent<UnityEngine.UI.Text>().text);
             coin = ServerPlayer.RedPackCoin;
 
@@ -165,6 +169,7 @@ namespace Game.Tests
             Assert.Equal(videos, Model.GetVideoRecRedNum());
             Assert.Equal(coin + 3 * amount, ServerPlayer.RedPackCoin);
             Assert.Equal("视频红包", ServerPlayer.Records[0].reason);
+            Click("IdiomFillInTheBlank/Quit");
         }
 
         [Fact]
@@ -201,7 +206,7 @@ namespace Game.Tests
             Click("Wallet/Bg/TopContent/WorkBtn");
             Click(WorkButton(0), 0.5f);
             Assert.NotEqual("", ServerPlayer.Tasks[4].time);
-            Assert.Equal(0, Model.GetOnlineTime());
+            Assert.True(Model.GetOnlineTime() <= 1);
 
             int starts = Sent("TASK_WORK");
             Click(WorkButton(1), 0.5f);
@@ -209,7 +214,6 @@ namespace Game.Tests
             Assert.Contains("正在打工中", _prompts);
 
             Click("Work/Bg/CloseBtn");
-            Click("Wallet/Bg/CloseBtn");
             int taskTime = com.bribevex.Context.ManagerMediator.DataManager.GetTableData<TableTemplatePiggyBankWork>(1).taskTime;
             StartScene.Run(taskTime - 5);
             Assert.False(Model.IsWorkCanRec());
@@ -218,7 +222,6 @@ namespace Game.Tests
 
             long paper = ServerPlayer.PaperMoney;
             int done = ServerPlayer.Tasks[1].count;
-            Click(Hub + "WalletBtn");
             Click("Wallet/Bg/TopContent/WorkBtn");
             Click(WorkButton(0), 3.5f);
             Click("GetPaperCoin/Bg/CloseBtn", 0.5f);

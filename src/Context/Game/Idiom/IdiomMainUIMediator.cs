@@ -35,6 +35,7 @@ namespace com.bribevex.Context.Game.Idiom
             redCoinSignals.RefreshTiXianRedDotSignal.AddListener(View.NewerRedCoinView.RefreshTiXianRedDot);
             redCoinSignals.RefreshFreeRedDotSignal.AddListener(View.NewerRedCoinView.RefreshFreeRedDot);
             redCoinSignals.RefreshVideoRedDotSignal.AddListener(View.NewerRedCoinView.RefreshVideoRedDot);
+            ContextRoot<GameRoot, GameContext>.Instance.UpdateEvent += NewerRedCoinTick;
 
             ViewEventTriggerActions = new Dictionary<EventTriggerListener, System.Action>()
             {
@@ -236,9 +237,19 @@ namespace com.bribevex.Context.Game.Idiom
             redCoinSignals.RefreshTiXianRedDotSignal.RemoveListener(View.NewerRedCoinView.RefreshTiXianRedDot);
             redCoinSignals.RefreshFreeRedDotSignal.RemoveListener(View.NewerRedCoinView.RefreshFreeRedDot);
             redCoinSignals.RefreshVideoRedDotSignal.RemoveListener(View.NewerRedCoinView.RefreshVideoRedDot);
+            ContextRoot<GameRoot, GameContext>.Instance.UpdateEvent -= NewerRedCoinTick;
             ViewEventTriggerActions = null;
 
             if(View.redDispatchCountDown != null) ContextEntranceUtils.StaticStopCoroutine(View.redDispatchCountDown);
+        }
+
+        /// <summary>
+        /// 新红包计时：挂在游戏根节点的Update上，关卡、钱包等界面在上时也继续
+        /// </summary>
+        private void NewerRedCoinTick(float deltaTime)
+        {
+            if (Model.redPacketStrategy == RedPacketStrategy.NewRedCoin)
+                View.NewerRedCoinView.NewerRedCoinUpdate();
         }
     }
 }

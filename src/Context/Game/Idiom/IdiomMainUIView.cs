@@ -231,8 +231,6 @@ namespace com.bribevex.Context.Game.Idiom
         void Update() {
             
             ChannelSDK.IdiomSDKManager.IsAllNotHave();
-            if (Model.redPacketStrategy == RedPacketStrategy.NewRedCoin)
-                NewerRedCoinView.NewerRedCoinUpdate();
         }
 
         public void RefreshDeliverIconState() {
