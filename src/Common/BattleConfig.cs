@@ -1,6 +1,7 @@
 using IFix;
 using System;
 using UnityEngine;
+using com.bribevex.BattleData;
 using PowerData;
 using com.bribevex.SDK;
 

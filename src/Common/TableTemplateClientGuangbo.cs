@@ -2,6 +2,7 @@ using Wintellect.PowerCollections;
 using System.Collections.Generic;
 using com.bribevex.Common;
 using com.bribevex;
+using com.bribevex.Context.Game.Base;
 using com.bribevex.Context.Game.GuangBo;
 
 namespace com.bribevex.Common

@@ -36,7 +36,6 @@ namespace UnityEngine.Networking
         public DownloadHandler downloadHandler { get; set; }
         public UploadHandler uploadHandler { get; set; }
 
-        public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null); }
 
         /// <summary>As Unity: the string is url-encoded and sent as application/x-www-form-urlencoded.</summary>
         public static UnityWebRequest Post(string uri, string postData)

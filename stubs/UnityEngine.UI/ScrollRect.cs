@@ -15,7 +15,6 @@ namespace UnityEngine.UI
         private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
 
         public RectTransform content { get { return m_Content; } set { m_Content = value; } }
-        public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
         public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
         /// <summary>0..1 on each axis: x from the left edge, y from the bottom (content anchored at the view's top left).</summary>

@@ -32,7 +32,6 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         internal Texture2D() { }
         public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
-        public void Apply() { }
     }
 
     public class RenderTexture : Texture
@@ -64,7 +63,6 @@ namespace UnityEngine
         internal Material() { }
         public void SetTexture(string name, Texture value) { if (name == "_MainTex") mainTexture = value; }
         public void SetTextureOffset(string name, Vector2 value) { }
-        public void SetFloat(string name, float value) { }
     }
 
     public class Shader : Object

@@ -18,7 +18,6 @@ namespace UnityEngine
 
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
         public float fieldOfView { get; set; } = 60f;
-        public float depth { get; set; }
         public Color backgroundColor { get; set; }
         public RenderTexture targetTexture { get; set; }
         public int pixelWidth { get { return (int)(rect.width * (targetTexture != null ? targetTexture.width : Screen.width)); } }
@@ -114,7 +113,6 @@ namespace UnityEngine
         public void Play(string stateName) { }
         public void Play(string stateName, int layer) { }
         public void Play(string stateName, int layer, float normalizedTime) { }
-        public void SetFloat(string name, float value) { }
     }
 
     public sealed class AudioSource : Behaviour
@@ -138,7 +136,6 @@ namespace UnityEngine
     public sealed class AudioListener : Behaviour
     {
         public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 
     public class Collider : Component

@@ -87,10 +87,6 @@ namespace UnityStandIn
             }
         }
 
-        /// <summary>Sends OnApplicationPause(paused) to the live behaviours.</summary>
-        public static void Pause(bool paused) { BroadcastArg("OnApplicationPause", paused); }
-        /// <summary>Sends OnApplicationFocus(focused) to the live behaviours.</summary>
-        public static void Focus(bool focused) { BroadcastArg("OnApplicationFocus", focused); }
         /// <summary>Sends OnApplicationQuit to the live behaviours and marks the application as quitting.</summary>
         public static void Quit()
         {
@@ -101,14 +97,6 @@ namespace UnityStandIn
                 if (m != null) Call(mb, m, null);
             }
             PlayerPrefs.Save();
-        }
-        private static void BroadcastArg(string message, bool value)
-        {
-            foreach (var mb in s_Live.ToArray())
-            {
-                var m = FindMethod(mb.GetType(), message, 1);
-                if (m != null) Call(mb, m, new object[] { value });
-            }
         }
 
         /// <summary>Empties the scene without callbacks, rewinds time and forgets cached prefs, assets and input (for tests).</summary>

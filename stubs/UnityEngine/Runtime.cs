@@ -103,15 +103,12 @@ namespace UnityEngine
     {
         public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
-        public static float dpi { get { return 440f; } }
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
     }
 
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier { get { return "standin-" + UnityStandIn.Settings.Identifier; } }
-        public static string deviceModel { get { return "StandIn Phone"; } }
-        public static string operatingSystem { get { return "Android OS 10 / API-29"; } }
     }
 
     public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Mouse0 = 323, Mouse1 = 324 }
@@ -150,6 +147,5 @@ namespace UnityEngine
             Console.WriteLine("PlayFullScreenMovie " + path);
             return true;
         }
-        public static void Vibrate() { }
     }
 }

@@ -6,7 +6,6 @@ namespace UnityEngine.Video
 
     public class VideoClip : Object
     {
-        public double length { get { return 0; } }
     }
 
     public sealed class VideoPlayer : Behaviour
@@ -29,6 +28,5 @@ namespace UnityEngine.Video
         public void SetTargetAudioSource(ushort trackIndex, AudioSource source) { }
         public void Play() { m_PlayFrame = Time.frameCount; m_PlayTime = Time.time; }
         public void Stop() { m_PlayFrame = -1; }
-        public void Pause() { m_PlayFrame = -1; }
     }
 }

@@ -63,7 +63,6 @@ namespace UnityEngine
     {
         private bool m_IsDone;
         private int m_DoneFrame = -1;
-        public int priority;
         public event Action<AsyncOperation> completed;
 
         public AsyncOperation() { }

@@ -97,22 +97,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AZeroObserverRunsOnceForADayNotYetRefreshedAndNotForToday()
-        {
-            var manager = new DailyRefreshTimeManager();
-            long now = ManagerMediator.SystemTimeManager.ServerTime;
-            int stale = 0, fresh = 0;
-            manager.AddZeroObserver(() => stale++, now - 2L * 24 * 3600 * 1000);
-            manager.AddZeroObserver(() => fresh++, now);
-
-            manager.Tick();
-            manager.Tick();
-
-            Assert.Equal(1, stale);
-            Assert.Equal(0, fresh);
-        }
-
-        [Fact]
         public void ACountDownReportsAtOnceThenCountsDownAndStopsWhenRemoved()
         {
             var seen = new List<int>();

@@ -175,6 +175,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TurntableSpinsComeBackToTheDaysMaximumWhenTheServerDayTurns()
+        {
+            var today = StandInServer.Server.Now;
+            Model.RemainTimesTurntable = 0;
+            try
+            {
+                StandInServer.Server.Now = () => today().AddDays(1);
+                Run("click IdiomMain/Panel/GoToAnswer", "wait 1.5", "click IdiomFillInTheBlank/Quit", "wait 1");
+                Assert.Equal(ManagerMediator.ConfigManager.IdiomConstantsConfig.MaxTimesTurntableEveryDay, Saved.RemainTimesTurntable);
+            }
+            finally
+            {
+                StandInServer.Server.Now = today;
+                Run("click IdiomMain/Panel/GoToAnswer", "wait 1.5", "click IdiomFillInTheBlank/Quit", "wait 1");
+            }
+        }
+
+        [Fact]
         public void EveryThirdSpinWithRedCashStopsOnARedPacketSlot()
         {
             var red = RedPacketManager.Instance;

@@ -201,10 +201,12 @@ namespace Game.Tests
                 model.StopGuangBo();
                 model.PlayGuangBo();
                 StartScene.Run(5.5f);
-                Assert.False(Singleton<UIModel>.Instance.GuangBoColumn.activeSelf);
+                Assert.Equal(model.DefaultChannelGuangBoInfos.Single(i => !i.IsCanControl).Content,
+                    Singleton<UIModel>.Instance.GuangBoColumn.GetComponentInChildren<Text>().text);
 
                 login.IsGuangBoShow = true;
                 model.DefaultGuangBoInfoIndex = model.DefaultChannelGuangBoInfos.Count + 5;
+                model.StopGuangBo();
                 model.PlayGuangBo();
                 StartScene.Run(5.5f);
                 Assert.True(Singleton<UIModel>.Instance.GuangBoColumn.activeSelf);

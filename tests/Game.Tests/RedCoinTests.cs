@@ -12,9 +12,9 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Issue 11: the NewerRedCoin system (junior.htm / platform.htm). The shared game boots with the config's default
-    /// strategy (AppInfo RedPacketStrategy "RedPacket150Yuan"); each test selects NewRedCoin in IdiomModel.redPacketStrategy,
-    /// the field that config fills at start, logs in with WeChat the way the start does for NewRedCoin, and puts the default back.
+    /// Issue 11: the NewerRedCoin system (junior.htm / platform.htm). The shared game boots as a red-packet build (the
+    /// initializer of IdiomModel.redPacketStrategy); each test sets that field to NewRedCoin, as a red-coin build has it,
+    /// logs in with WeChat the way the start does for NewRedCoin (or reopens IdiomMain), and sets the field back.
     /// </summary>
     [Collection("Game")]
     public class RedCoinTests : IDisposable

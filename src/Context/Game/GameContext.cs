@@ -14,6 +14,8 @@ namespace com.bribevex.Context.Game
         public override IContext Start()
         {
             IContext context = base.Start();
+            //启动框架
+            InjectionBinder.GetInstance<GameStartSignal>().Dispatch();
             return context;
         }
 

@@ -1,4 +1,5 @@
 // 本工程只引用、不含任何类型的命名空间（游戏其它模块的命名空间）
+namespace com.bribevex.BattleData { }
 namespace com.bribevex.Cache { }
 namespace com.bribevex.ChannelSDK.status { }
 namespace com.bribevex.Common.DateTimeUtils { }
@@ -13,6 +14,7 @@ namespace com.bribevex.Context.GameMini { }
 namespace com.bribevex.Context.Hall { }
 namespace com.bribevex.Context.Home { }
 namespace com.bribevex.Context.Login { }
+namespace com.bribevex.Context.Game.Base { }
 namespace com.bribevex.Context.Game.CommonData { }
 namespace com.bribevex.Context.Game.Crash { }
 namespace com.bribevex.Context.Game.DailyQuestionActivity { }

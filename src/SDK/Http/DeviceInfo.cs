@@ -8,10 +8,5 @@ namespace com.bribevex.SDK.Http
     /// </summary>
     public class DeviceInfo : Singleton<DeviceInfo>
     {
-        public string Udid => NetworkManager.GetUDID();
-
-        public string DeviceModel => SystemInfo.deviceModel;
-
-        public string OperatingSystem => SystemInfo.operatingSystem;
     }
 }

@@ -112,14 +112,8 @@ namespace com.bribevex.Context.Game.GuangBo
 
                 _currentPlayingGuangBoInfo = DefaultChannelGuangBoInfos[DefaultGuangBoInfoIndex];
 
-                int skipped = 0;
                 while (!Singleton<LoginModel>.Instance.IsGuangBoShow && _currentPlayingGuangBoInfo.IsClientGuangBo && _currentPlayingGuangBoInfo.IsCanControl)
                 {
-                    if (++skipped >= DefaultChannelGuangBoInfos.Count)
-                    {
-                        _currentPlayingGuangBoInfo = null;
-                        return;
-                    }
                     DefaultGuangBoInfoIndex++;
                     if (DefaultChannelGuangBoInfos.Count == DefaultGuangBoInfoIndex)
                     {

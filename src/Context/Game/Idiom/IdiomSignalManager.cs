@@ -2,6 +2,7 @@ using strange.extensions.signal.impl;
 using UnityEngine;
 using com.bribevex.Common;
 using com.bribevex.Context;
+using com.bribevex.UI;
 
 namespace com.bribevex.Context.Game.Idiom
 {

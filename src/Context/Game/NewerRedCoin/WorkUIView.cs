@@ -60,7 +60,10 @@ namespace com.bribevex.Context.Game.NewerRedCoin
     protected override void OnHide()
     {
       base.OnHide();
-      for (int i = 1; i <= 5; i++) Singleton<CountDownTimeManager>.Instance.RemoveFromTimeCalc("workcountdown" + i.ToString());
+      for (int i = 1; i <= 5; i++)
+      {
+        Singleton<CountDownTimeManager>.Instance.RemoveFromTimeCalc("workcountdown" + i.ToString());
+      }
     }
   }
 }

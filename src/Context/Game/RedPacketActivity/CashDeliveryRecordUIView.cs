@@ -42,7 +42,10 @@ namespace com.bribevex.Context.Game.RedPacketActivity
                     if (isOK)
                     {
                         GameObject targetAsset = resultObject as GameObject;
-                        for (int i = 0; i < ScrollContent.childCount; i++) GameObject.Destroy(ScrollContent.GetChild(i).gameObject);
+                        for (int i = 0; i < ScrollContent.childCount; i++)
+                        {
+                            GameObject.Destroy(ScrollContent.GetChild(i).gameObject);
+                        }
                         foreach (RedDispatchRecordData data in recordDatas)
                         {
                             GameObject element = GameObjectHelper.Instantiate(targetAsset, ScrollContent);

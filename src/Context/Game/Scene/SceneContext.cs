@@ -16,6 +16,7 @@ namespace com.bribevex.Context.Game.Scene
         public override IContext Start()
         {
             base.Start();
+            InjectionBinder.GetInstance<SceneStartSignal>().Dispatch();
             return this;
         }
 
