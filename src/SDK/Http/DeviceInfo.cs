@@ -1,5 +1,4 @@
 using com.bribevex.Common;
-using UnityEngine;
 
 namespace com.bribevex.SDK.Http
 {
