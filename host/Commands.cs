@@ -53,7 +53,7 @@ namespace Host
                         path = cut < 0 ? rest : rest.Substring(0, cut);
                         text = cut < 0 ? "" : rest.Substring(cut + 1);
                     }
-                    if (Singleton<UIModel>.Instance.UIBlockRaycastShow)
+                    if (Singleton<UIModel>.Instance.UIBlockRaycastShow && Array.IndexOf(StartScene.Roots, path.Split('/')[0]) < 0)
                     {
                         _out.WriteLine("blocked: the game's input blocker is up");
                         return true;

@@ -3,6 +3,7 @@ using com.bribevex;
 using com.bribevex.Common;
 using com.bribevex.Context.Game.Idiom;
 using com.bribevex.Context.UI;
+using com.bribevex.SDK.RedPacket;
 using Host;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -45,9 +46,11 @@ namespace Game.Tests
             StartScene.Run(0.5f);
         }
 
-        /// <summary>Fills the open cells rightly (the input blocker then refuses a click); the success screen opens (after the red envelope the game may offer first).</summary>
+        /// <summary>With a red packet due, fills the open cells rightly: the input blocker then refuses a screen's click, the red
+        /// envelope the game offers takes the host's click on Close, and the success screen opens.</summary>
         private static IdiomFillInTheBlankSuccessUIView Solve(IdiomFillInTheBlankUIView view)
         {
+            RedPacketManager.Instance.isHaveRedCash = true;
             foreach (int cell in view.Data.Answers.ToList())
                 if (!view.Data.IdiomWords[cell].IsDone)
                     Fill(view, cell, view.Data.IdiomWords[cell].Word);
@@ -55,12 +58,10 @@ namespace Game.Tests
             new Commands(said).Run("click IdiomFillInTheBlank/Panel/Hint");
             Assert.StartsWith("blocked", said.ToString());
             StartScene.Run(3f);
-            var close = GameObject.Find("RedPacketManager").transform.Find("RedEnvelope/WaitOpen/Close").gameObject;
-            if (close.activeInHierarchy)
-            {
-                Pointer.Click(close);
-                StartScene.Run(1f);
-            }
+            said.GetStringBuilder().Clear();
+            new Commands(said).Run("click RedPacketManager/RedEnvelope/WaitOpen/Close");
+            Assert.Equal("", said.ToString());
+            StartScene.Run(1f);
             return View<IdiomFillInTheBlankSuccessUIView>();
         }
 
