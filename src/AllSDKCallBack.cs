@@ -78,6 +78,7 @@ public class AllSDKCallBack : MonoBehaviour
 
     private static void DoAddGold(int gold)
     {
+        Singleton<com.bribevex.Context.Game.Idiom.IdiomModel>.Instance.AddItem(1, gold);
     }
 
     public static void DoWeixinLoginReturn(SDKData d)

@@ -24,6 +24,8 @@ namespace UnityStandIn
         public static readonly List<PhoneCall> Calls = new List<PhoneCall>();
         /// <summary>Frames between an SDK request and its answer through AllSDKCallBack.</summary>
         public static int AnswerDelayFrames = 2;
+        /// <summary>Gold the stand-in TuiA ad pays through tuiaReward when its HuDongAD click report comes in.</summary>
+        public const int TuiaRewardGold = 50;
 
         private static readonly List<KeyValuePair<int, string>> s_Later = new List<KeyValuePair<int, string>>();
         private static bool s_LoggedIn;
@@ -96,6 +98,10 @@ namespace UnityStandIn
                 case "getPlatform":
                 case "getChargePlatform":
                     answer["platform"] = "android";
+                    break;
+                case "tdReport":
+                    if ((string)request["id"] == "HuDongAD" && (string)request["value"] == "click")
+                        SendLater(new JObject { ["action"] = "tuiaReward", ["result"] = 0, ["gold"] = TuiaRewardGold });
                     break;
                 case "charge":
                     // No payment is ever made here: the order stays unpaid.

@@ -284,6 +284,10 @@ namespace Game.Tests
             target.SendMessage("OnSDKCallBack", "{\"action\":\"TuoKeCallback\",\"result\":0,\"key\":\"reward\",\"value\":\"loaded\"}");
             Assert.True(tuoKe.isVideoReady());
 
+            int gold = Singleton<com.bribevex.Context.Game.Idiom.IdiomModel>.Instance.Gold;
+            target.SendMessage("OnSDKCallBack", "{\"action\":\"tuiaReward\",\"result\":0,\"gold\":30}");
+            Assert.Equal(gold + 30, Singleton<com.bribevex.Context.Game.Idiom.IdiomModel>.Instance.Gold);
+
             int calls = Phone.Calls.Count;
             target.SendMessage("OnSDKCallBack", "{\"action\":\"splashAD\",\"result\":0}");
             StartScene.Run(0.5f);
