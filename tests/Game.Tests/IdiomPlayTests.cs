@@ -39,7 +39,7 @@ namespace Game.Tests
         }
 
         /// <summary>Selects a cell and picks the first unused candidate showing that word.</summary>
-        private static void Fill(IdiomFillInTheBlankUIView view, int cell, string word)
+        internal static void Fill(IdiomFillInTheBlankUIView view, int cell, string word)
         {
             Assert.True(Pointer.Click(view.IdiomWordElementViews[cell].gameObject));
             Assert.True(Pointer.Click(view.IdiomAnswerElementViews.First(a => a.gameObject.activeSelf && !a.IdiomWord.IsUsed && a.IdiomWord.Word == word).gameObject));

@@ -253,6 +253,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LevelPassAndHintReachTheServerAndCountTowardPlansThreeAndFour()
+        {
+            int upgrades = Sent("UPGRADE"), welfares = Sent("USE_WELFARE");
+            int passes = Model.playerInfo.taskList[2].count, props = Model.playerInfo.taskList[3].count;
+            Singleton<IdiomModel>.Instance.AddItem(5, 1);
+            Click("IdiomMain/Panel/GoToAnswer", 1.5f);
+            var level = Commands.ActiveViews().OfType<IdiomFillInTheBlankUIView>().First();
+
+            Click("IdiomFillInTheBlank/Panel/Hint", 0.5f);
+            Assert.Equal(welfares + 1, Sent("USE_WELFARE"));
+            Assert.Equal(props + 1, Model.playerInfo.taskList[3].count);
+
+            com.bribevex.SDK.RedPacket.RedPacketManager.Instance.isHaveRedCash = false;
+            foreach (int cell in level.Data.Answers.Where(i => !level.Data.IdiomWords[i].IsDone).ToList())
+                IdiomPlayTests.Fill(level, cell, level.Data.IdiomWords[cell].Word);
+            StartScene.Run(3f);
+            Assert.Equal(upgrades + 1, Sent("UPGRADE"));
+            Assert.Equal(passes + 1, Model.playerInfo.taskList[2].count);
+            Assert.Equal("10000", Commands.FindNode("GetRedCoin/Bg/Reward/Num").GetComponent<UnityEngine.UI.Text>().text);
+            Click("GetRedCoin/Bg/CloseBtn");
+            Click("IdiomFillInTheBlankSuccess/Home");
+        }
+
+        [Fact]
         public void RedCoinWithdrawalFollowsItsTiers()
         {
             while (Model.playerInfo.longData.redPackCoin <= 6000)

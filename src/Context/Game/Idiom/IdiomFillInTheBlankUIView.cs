@@ -314,6 +314,7 @@ namespace com.bribevex.Context.Game.Idiom
                 CheckIdiom(SelectedIndex);
             }
             Model.AddItem(5, -1);
+            if (Model.redPacketStrategy == RedPacketStrategy.NewRedCoin) NewerRedCoinMessage.Instance.SendUseBomb();
             Refresh();
         }
         /// <summary>
@@ -335,6 +336,7 @@ namespace com.bribevex.Context.Game.Idiom
                     return;
                 }
                 Model.AddItem(3, -1);
+                if (Model.redPacketStrategy == RedPacketStrategy.NewRedCoin) NewerRedCoinMessage.Instance.SendUseBomb();
                 Refresh();
                 SelectedIdiomWord.ClearBarrier();
                 CheckIdiom(SelectedIndex);
@@ -468,6 +470,7 @@ namespace com.bribevex.Context.Game.Idiom
                 Model.CurrentLevelRedPacketCount = 0;
                 Model.Level += 1;
                 AllSDKManager.DataReport("level", Model.Level.ToString());
+                if (Model.redPacketStrategy == RedPacketStrategy.NewRedCoin) NewerRedCoinMessage.Instance.SendLevelUp();
                 Model.CurrentLevel();
                 ManagerMediator.TaskQueueManager.DelayAction(() =>
                 {
