@@ -46,12 +46,13 @@ namespace Game.Tests
             StartScene.Run(0.5f);
         }
 
-        /// <summary>With a red packet due, fills the open cells rightly: the input blocker then refuses a screen's click, the red
+        /// <summary>With a red packet due, fills the open cells rightly in cell order (the level's answer list is shuffled, and a
+        /// last fill that clears a barrier can pay the barrier's idiom twice): the input blocker then refuses a screen's click, the red
         /// envelope the game offers takes the host's click on Close, and the success screen opens.</summary>
         private static IdiomFillInTheBlankSuccessUIView Solve(IdiomFillInTheBlankUIView view)
         {
             RedPacketManager.Instance.isHaveRedCash = true;
-            foreach (int cell in view.Data.Answers.ToList())
+            foreach (int cell in view.Data.Answers.OrderBy(i => i).ToList())
                 if (!view.Data.IdiomWords[cell].IsDone)
                     Fill(view, cell, view.Data.IdiomWords[cell].Word);
             var said = new System.IO.StringWriter();
