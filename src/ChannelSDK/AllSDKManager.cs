@@ -67,7 +67,7 @@ namespace com.bribevex.ChannelSDK
         {
             currentInput = input;
             JavaSDKClassName = "cn.kx.sdk.UnitySdk";
-            CallSDK("keyboard", "{\"text\":\"" + info + "\"}");
+            CallSDK("keyboard", "{\"text\":\"" + JsonEscape(info) + "\"}");
         }
 
         public static void SetInputField(string info)
@@ -177,7 +177,7 @@ namespace com.bribevex.ChannelSDK
         public static void TDDataReport(string eventid, string eventlabel, string key, string value)
         {
             JavaSDKClassName = "cn.kx.sdk.UnitySdk";
-            CallSDK("tdReport", "{\"id\":\"" + eventid + "\", \"label\":\"" + eventlabel + "\", \"key\":\"" + key + "\", \"value\":\"" + value + "\"}");
+            CallSDK("tdReport", "{\"id\":\"" + JsonEscape(eventid) + "\", \"label\":\"" + JsonEscape(eventlabel) + "\", \"key\":\"" + JsonEscape(key) + "\", \"value\":\"" + JsonEscape(value) + "\"}");
         }
 
         public static void OpenIBX(string userId)
@@ -222,7 +222,12 @@ namespace com.bribevex.ChannelSDK
          , string userVipLevel = "0", string roleCreateTime = "0", string roleLevelMTime = "-1"
          , string userGangId = "", string rolePower = "", string isCreate = "false")
         {
-            CallSDK("setRoleData", "{\"roleId\":\"" + roleId + "\",\"roleName\":\"" + roleName + "\",\"roleLevel\":\"" + roleLevel + "\",\"zoneId\":\"" + zoneId + "\",\"zoneName\":\"" + zoneName + "\",\"userGang\":\"" + userGang + "\",\"userBalances\":\"" + userBalances + "\",\"userVipLevel\":\"" + userVipLevel + "\",\"roleCreateTime\":\"" + roleCreateTime + "\",\"roleLevelMTime\":\"" + roleLevelMTime + "\",\"userGangId\":\"" + userGangId + "\",\"rolePower\":\"" + rolePower + "\",\"isCreate\":\"" + isCreate + "\"}");
+            CallSDK("setRoleData", "{\"roleId\":\"" + JsonEscape(roleId) + "\",\"roleName\":\"" + JsonEscape(roleName) + "\",\"roleLevel\":\"" + JsonEscape(roleLevel) + "\",\"zoneId\":\"" + JsonEscape(zoneId) + "\",\"zoneName\":\"" + JsonEscape(zoneName) + "\",\"userGang\":\"" + JsonEscape(userGang) + "\",\"userBalances\":\"" + JsonEscape(userBalances) + "\",\"userVipLevel\":\"" + JsonEscape(userVipLevel) + "\",\"roleCreateTime\":\"" + JsonEscape(roleCreateTime) + "\",\"roleLevelMTime\":\"" + JsonEscape(roleLevelMTime) + "\",\"userGangId\":\"" + JsonEscape(userGangId) + "\",\"rolePower\":\"" + JsonEscape(rolePower) + "\",\"isCreate\":\"" + JsonEscape(isCreate) + "\"}");
+        }
+
+        private static string JsonEscape(string s)
+        {
+            return s == null ? s : s.Replace("\\", "\\\\").Replace("\"", "\\\"");
         }
 
         private static void CallSDK(string apiname, string args)
@@ -230,8 +235,11 @@ namespace com.bribevex.ChannelSDK
             LogManager.LogWarning("Call SDK", apiname, args);
             try
             {
-                var ret = new AndroidJavaClass(JavaSDKClassName).CallStatic<string>("callSdkMethod", apiname, args);
-                LogManager.LogWarning(apiname, ",", ret);
+                using (var sdkClass = new AndroidJavaClass(JavaSDKClassName))
+                {
+                    var ret = sdkClass.CallStatic<string>("callSdkMethod", apiname, args);
+                    LogManager.LogWarning(apiname, ",", ret);
+                }
             }
             catch
             {
