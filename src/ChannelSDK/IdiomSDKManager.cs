@@ -368,7 +368,7 @@ namespace com.bribevex.ChannelSDK
         {
             if (!isInit)
                 return;
-            if (isVideoReady(true))
+            if (isVideoReady(false))
                 return;
             // Example: with the last load at t=10 s, a call at t=35 s (25 s later) does nothing,
             // and one at t=45 s (35 s later) loads again. Since _loadRewardVideoTime starts at 0,
