@@ -307,6 +307,11 @@ namespace com.bribevex.ChannelSDK
 
         public void loadNative(Action loadsuccess)
         {
+            if (nativeCallbackListener == null)
+            {
+                nativeCallbackListener = new ATNativeCallbackListener();
+                ATNativeAd.Instance.setListener(nativeCallbackListener);
+            }
             nativeCallbackListener.loadNativeSuccess = loadsuccess;
             loadNative();
         }
