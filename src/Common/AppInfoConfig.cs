@@ -56,10 +56,21 @@ namespace com.bribevex.Common
 			return _bundleIDInfoDict[bundleID];
 		}
 		
+		private AppInfo GetAppOrDefault(string bundleID)
+		{
+			AppInfo appInfo = GetAppByBundleID(bundleID);
+			if (appInfo == null)
+			{
+				appInfo = new AppInfo();
+				appInfo.initDefaultData();
+			}
+			return appInfo;
+		}
+		
 		public string GetAppFValue()
 		{
 			string packageName = NativeCodeGlobalInterface.GetPackageName();
-			return GetAppByBundleID(packageName.Trim()).FValue.Trim();
+			return GetAppOrDefault(packageName.Trim()).FValue.Trim();
 		}
 		
 		public int GetAppVersion()
@@ -74,13 +85,13 @@ namespace com.bribevex.Common
 		public string GetAppDownloadUrl()
 		{
 			string packageName = NativeCodeGlobalInterface.GetPackageName();
-			return GetAppByBundleID(packageName.Trim()).DownloadUrl;
+			return GetAppOrDefault(packageName.Trim()).DownloadUrl;
 		}
 		
 		public string GetAppDownloadInfo()
 		{
 			string packageName = NativeCodeGlobalInterface.GetPackageName();
-			return GetAppByBundleID(packageName.Trim()).DownloadInfo;
+			return GetAppOrDefault(packageName.Trim()).DownloadInfo;
 		}
 		
 		public string GetAppServerList()
@@ -93,7 +104,7 @@ namespace com.bribevex.Common
 			string packageName = NativeCodeGlobalInterface.GetPackageName();
 			Debug.Log("GetAppAdRate:packageName:" + packageName);
 
-            AppInfo appInfo = GetAppByBundleID(packageName.Trim());
+            AppInfo appInfo = GetAppOrDefault(packageName.Trim());
             Debug.Log(appInfo);
             Debug.Log(appInfo.ShowRate);
             
@@ -105,7 +116,7 @@ namespace com.bribevex.Common
 			string packageName = NativeCodeGlobalInterface.GetPackageName();
 			Debug.Log("GetAppAdRate:packageName:" + packageName);
 			
-			AppInfo appInfo = GetAppByBundleID(packageName.Trim());
+			AppInfo appInfo = GetAppOrDefault(packageName.Trim());
 			Debug.Log(appInfo);
 			Debug.Log(appInfo.TiliTime);
 
@@ -117,7 +128,7 @@ namespace com.bribevex.Common
 			string packageName = NativeCodeGlobalInterface.GetPackageName();
 			Debug.Log("GetAppAdRate:packageName:" + packageName);
 			
-			AppInfo appInfo = GetAppByBundleID(packageName.Trim());
+			AppInfo appInfo = GetAppOrDefault(packageName.Trim());
 			Debug.Log(appInfo);
 			Debug.Log(appInfo.MaxTiLiCount);
 			
@@ -129,7 +140,7 @@ namespace com.bribevex.Common
 			string packageName = NativeCodeGlobalInterface.GetPackageName();
 			Debug.Log("GetAppAdRate:packageName:" + packageName);
 			
-			AppInfo appInfo = GetAppByBundleID(packageName.Trim());
+			AppInfo appInfo = GetAppOrDefault(packageName.Trim());
 			Debug.Log(appInfo);
 			Debug.Log(appInfo.RedTime);
 			
@@ -141,36 +152,36 @@ namespace com.bribevex.Common
 			string packageName = NativeCodeGlobalInterface.GetPackageName();
 			Debug.Log("GetAppDebugVersion:packageName:" + packageName);
 			
-			return GetAppByBundleID(packageName.Trim()).DebugVersion.Trim();
+			return GetAppOrDefault(packageName.Trim()).DebugVersion.Trim();
 		}
 
 		public string GetAppNextVersion()
 		{
 			string packageName = NativeCodeGlobalInterface.GetPackageName();
-			return GetAppByBundleID(packageName.Trim()).NextVersion.Trim();
+			return GetAppOrDefault(packageName.Trim()).NextVersion.Trim();
 		}
 
 		public string GetAppNextVersions()
 		{
 			string packageName = NativeCodeGlobalInterface.GetPackageName();
-			return GetAppByBundleID(packageName.Trim()).NextVersions.Trim();
+			return GetAppOrDefault(packageName.Trim()).NextVersions.Trim();
 		}
 
 		public bool GetAppIsTurn()
 		{
 			string packageName = NativeCodeGlobalInterface.GetPackageName();
-			return GetAppByBundleID(packageName.Trim()).Turn.Trim() == "1";
+			return GetAppOrDefault(packageName.Trim()).Turn.Trim() == "1";
 		}
 
 		public bool GetAppIsIOSScore()
 		{
 			string packageName = NativeCodeGlobalInterface.GetPackageName();
-			return GetAppByBundleID(packageName.Trim()).IOSScore.Trim() == "1";
+			return GetAppOrDefault(packageName.Trim()).IOSScore.Trim() == "1";
 		}
 		public bool GetAppIsQuick()
 		{
 			string packageName = NativeCodeGlobalInterface.GetPackageName();
-			return GetAppByBundleID(packageName.Trim()).IsQuick.Trim() == "1";
+			return GetAppOrDefault(packageName.Trim()).IsQuick.Trim() == "1";
 		}
 
 		public bool IsForceUpdate()
@@ -256,7 +267,7 @@ namespace com.bribevex.Common
 			{
 				yes = true;
 			}
-			else if (nexts.Contains(currVersion))
+			else if (Array.Exists(nexts.Split(','), v => v.Trim() == currVersion))
 			{
 				yes = true;
 			}

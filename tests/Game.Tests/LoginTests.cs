@@ -72,6 +72,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OnlyAListedNextVersionCountsAsNextVersion()
+        {
+            string version = Settings.VersionName;
+            try
+            {
+                Settings.VersionName = "9.9";
+                Assert.False(ConfigManager.AppInfoConfig.IsNextVersion());
+            }
+            finally
+            {
+                Settings.VersionName = version;
+            }
+        }
+
+        [Fact]
         public void OlderAppVersionGetsUpdatePromptThatOpensDownloadLink()
         {
             string version = Settings.VersionName;
