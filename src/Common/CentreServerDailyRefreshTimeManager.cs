@@ -140,7 +140,7 @@ namespace com.bribevex.Common
                 {
                     if (nextResetTime > pair.LastRefreshTime && nextResetTime < ManagerMediator.CentreServerSystemTimeManager.ServerTime)
                     {
-                        return (long) (nextResetTime*0.001f);
+                        return nextResetTime / 1000;
                     }
                 }
             }
