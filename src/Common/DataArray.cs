@@ -71,7 +71,7 @@ namespace com.bribevex.Common
     public class TableDataArray<T> : ICloneable where T : class, ITableDataArrayElement, new()
     {
         private int _maxCount;
-        public readonly System.Collections.Generic.List<T> Elements = new System.Collections.Generic.List<T>();
+        public System.Collections.Generic.List<T> Elements = new System.Collections.Generic.List<T>();
         private T _mapElement = new T();
 
         public TableDataArray(int maxCount)
@@ -141,7 +141,10 @@ namespace com.bribevex.Common
 
         public object Clone()
         {
-            return MemberwiseClone();
+            var clone = (TableDataArray<T>)MemberwiseClone();
+            clone.Elements = new System.Collections.Generic.List<T>(Elements);
+            clone._mapElement = new T();
+            return clone;
         }
 
         public TableDataArray<T> AddRangle(TableDataArray<T> tableDataArray)
@@ -283,6 +286,7 @@ namespace com.bribevex.Common
 
         public void SkipField(ITableSerializer s, int lineIndex)
         {
+            s.SkipField(lineIndex);
             s.SkipField(lineIndex);
         }
 
