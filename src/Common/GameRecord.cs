@@ -77,7 +77,7 @@ namespace com.bribevex.Common
         [IDTag(1)]
         public void SaveAccoundInfo(string account, string password)
         {
-            SaveAccoundInfo(account, password, _account.LastChannel, _account.SDKData);
+            SaveAccoundInfo(account, password, Account?.LastChannel, Account?.SDKData);
         }
 
         [IDTag(0)]
