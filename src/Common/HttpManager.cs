@@ -76,6 +76,7 @@ namespace com.bribevex.Common
                     LogManager.LogError("Failed to upload file[" + logFilePath + "] from [" + url + " because " + www.error);
                 else if (File.Exists(logFilePath))
                     File.Delete(logFilePath);
+                www.Dispose();
             }
         }
 
@@ -105,6 +106,7 @@ namespace com.bribevex.Common
             if (!string.IsNullOrEmpty(www.error) || string.IsNullOrEmpty(www.text))
             {
                 LogManager.LogError(www.error);
+                www.Dispose();
                 yield break;
             }
 
@@ -116,6 +118,7 @@ namespace com.bribevex.Common
             {
                 LogManager.LogError(e);
             }
+            www.Dispose();
         }
     }
 }
