@@ -74,14 +74,16 @@ namespace com.bribevex.Common
             {
                 PathUtils.DirectoryCreate(Path.GetDirectoryName(outpath), true);
                 SevenZip.Compression.LZMA.Encoder encoder = new SevenZip.Compression.LZMA.Encoder();//编码
-                FileStream readStream = new FileStream(inpath, FileMode.OpenOrCreate);
-                FileStream writeStream = new FileStream(outpath, FileMode.Create);
-                encoder.WriteCoderProperties(writeStream);
-                writeStream.Write(BitConverter.GetBytes(readStream.Length), 0, 8);
-                encoder.Code(readStream, writeStream, readStream.Length, -1, codeProgress);
-                writeStream.Flush();
-                writeStream.Close();
-                readStream.Close();
+                using (FileStream readStream = new FileStream(inpath, FileMode.Open))
+                using (FileStream writeStream = new FileStream(outpath, FileMode.Create))
+                {
+                    encoder.WriteCoderProperties(writeStream);
+                    writeStream.Write(BitConverter.GetBytes(readStream.Length), 0, 8);
+                    encoder.Code(readStream, writeStream, readStream.Length, -1, codeProgress);
+                    writeStream.Flush();
+                    writeStream.Close();
+                    readStream.Close();
+                }
             }
             catch (Exception ex)
             {
@@ -148,18 +150,20 @@ namespace com.bribevex.Common
             {
                 PathUtils.DirectoryCreate(Path.GetDirectoryName(outpath), true);
                 SevenZip.Compression.LZMA.Decoder decoder = new SevenZip.Compression.LZMA.Decoder();//解码
-                FileStream readStream = new FileStream(inpath, FileMode.OpenOrCreate);
-                FileStream writeStream = new FileStream(outpath, FileMode.Create);
-                byte[] properties = new byte[5];
-                readStream.Read(properties, 0, properties.Length);
-                byte[] b = new byte[8];
-                readStream.Read(b, 0, b.Length);
-                long oldLength = System.BitConverter.ToInt64(b, 0);
-                decoder.SetDecoderProperties(properties);
-                decoder.Code(readStream, writeStream, readStream.Length, oldLength, codeProgress);
-                writeStream.Flush();
-                writeStream.Close();
-                readStream.Close();
+                using (FileStream readStream = new FileStream(inpath, FileMode.Open))
+                using (FileStream writeStream = new FileStream(outpath, FileMode.Create))
+                {
+                    byte[] properties = new byte[5];
+                    readStream.Read(properties, 0, properties.Length);
+                    byte[] b = new byte[8];
+                    readStream.Read(b, 0, b.Length);
+                    long oldLength = System.BitConverter.ToInt64(b, 0);
+                    decoder.SetDecoderProperties(properties);
+                    decoder.Code(readStream, writeStream, readStream.Length, oldLength, codeProgress);
+                    writeStream.Flush();
+                    writeStream.Close();
+                    readStream.Close();
+                }
             }
             catch (Exception ex)
             {
