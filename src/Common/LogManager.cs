@@ -339,7 +339,6 @@ namespace com.bribevex.Common
                     item.Value.Stop();
                 }
             }
-            _stopwatchDict.Clear();
         }
 
         [IFix.Core.IDTag(1)]
@@ -671,7 +670,7 @@ namespace com.bribevex.Common
             }
             catch (IOException e)
             {
-                LogException(e);
+                AddLogInConsole(LogType.Exception, e.ToString());
             }
         }
 
@@ -1110,7 +1109,7 @@ namespace com.bribevex.Common
                 }
                 builder.AppendLine(line);
             }
-            FileUtils.WriteAllText(_watchLogPath + "SpriteName.csv", builder.ToString());
+            FileUtils.WriteAllText(_watchLogPath + "AtlasName.csv", builder.ToString());
         }
 
         public delegate void AddLogInConsoleDelegate(ConsoleLogData logData);
