@@ -115,12 +115,13 @@ namespace com.bribevex.Common
                 return values;
 
             List<T> rList = new List<T>();
+            List<T> rPool = new List<T>(values);
 
             while (rList.Count < count)
             {
-                int rIndex = Random(0, values.Count);
-                rList.Add(values[rIndex]);
-                values.RemoveAt(rIndex);
+                int rIndex = Random(0, rPool.Count);
+                rList.Add(rPool[rIndex]);
+                rPool.RemoveAt(rIndex);
             }
 
             return rList;
@@ -152,7 +153,7 @@ namespace com.bribevex.Common
         public static short SafeAddShort(this short a, short b)  //short不要相加
         {
             bool overflow = (a ^ b) >= 0 && (a ^ (short)(a + b)) < 0;
-            return overflow ? (short.MaxValue) : ((short)(a + b));
+            return overflow ? (a < 0 ? short.MinValue : short.MaxValue) : ((short)(a + b));
         }
 
         public static bool IsIntAddOverflow(this int a, int b)
@@ -164,7 +165,7 @@ namespace com.bribevex.Common
         public static int SafeAddInt(this int a, int b)
         {
             bool overflow = (a ^ b) >= 0 && (a ^ (a + b)) < 0;
-            return overflow ? (IntMaxValue) : ((int)(a + b));
+            return overflow ? (a < 0 ? int.MinValue : IntMaxValue) : ((int)(a + b));
         }
 
         public static bool IsLongAddOverflow(this long a, long b)
@@ -176,7 +177,7 @@ namespace com.bribevex.Common
         public static long SafeAddLong(this long a, long b)
         {
             bool overflow = (a ^ b) >= 0 && (a ^ (a + b)) < 0;
-            return overflow ? (long.MaxValue) : ((long)(a + b));
+            return overflow ? (a < 0 ? long.MinValue : long.MaxValue) : ((long)(a + b));
         }
 
         public static int SafeDivideInt(this int numerator, int denominator)
@@ -247,7 +248,7 @@ namespace com.bribevex.Common
         [IFix.Core.IDTag(2)]
         public static int MinMax(this int value, int left, int right)
         {
-            return (int)MinMax((float)value, (float)left, (float)right);
+            return (int)MinMax((long)value, (long)left, (long)right);
         }
         [IFix.Core.IDTag(0)]
         public static float HoldPrecision(this float value, int precision)
