@@ -614,10 +614,10 @@ namespace com.bribevex.Common
         // 应用内Assets下的文件的AssetBundle打包出来的的AB包文件，更新压缩之后的路径
         public static string GetArchivePathFromAssetPath(string assetPath)
         {
-            // The whole combined string, archive prefix included, is lower-cased:
-            // "Assets/UI/Main.bundle" becomes "<archive>/<version>/assets/ui/main.bundle", all in
-            // lower case.
-            return CombinePath(DownloadArchivePath, assetPath).ToLower();
+            // Only the asset path is lower-cased; the archive prefix keeps its case:
+            // "Assets/UI/Main.bundle" becomes "<archive>/<version>/assets/ui/main.bundle", with
+            // the asset part in lower case.
+            return CombinePath(DownloadArchivePath, assetPath.ToLower());
         }
 
         /// <summary>
@@ -1282,7 +1282,7 @@ namespace com.bribevex.Common
         public static void DeleteUnityDirectory(string path)
         {
             DirectoryDelete(path);
-            FileUtils.FileDelete(Path.ChangeExtension(path, "meta"));
+            FileUtils.FileDelete(path + ".meta");
         }
 
         /// <summary>
