@@ -129,7 +129,7 @@ namespace com.bribevex.Common
 
         public static long GetTimeStampBeforeGetServerTime()
         {
-            return (long)(ConvertDateTimeToUTC(DateTime.Now) * SecondsPerMilliSecond);
+            return ConvertDateTimeToUTC(DateTime.Now) / MilliSecondsPerSecond;
         }
 
         public long GetStartTimeOfToday()
@@ -384,18 +384,19 @@ namespace com.bribevex.Common
                 return TimeSpan.MinValue;
             }
             TimeSpan minTimeSpan = TimeSpan.MaxValue;
+            TimeSpan minPassedTimeSpan = TimeSpan.MaxValue;
             foreach (var timeSpan in timeSpans)
             {
-                if (minTimeSpan > timeSpan)
+                if (minPassedTimeSpan > timeSpan)
                 {
-                    minTimeSpan = timeSpan;
+                    minPassedTimeSpan = timeSpan;
                 }
                 if (!IsArriveTargerTime(timeSpan) && minTimeSpan > timeSpan)
                 {
                     minTimeSpan = timeSpan;
                 }
             }
-            return minTimeSpan;
+            return minTimeSpan == TimeSpan.MaxValue ? minPassedTimeSpan : minTimeSpan;
         }
 
         public int GetCurrentTimeInSecondsToTargerTime(TimeSpan timeSpan)
@@ -697,7 +698,7 @@ namespace com.bribevex.Common
 
         public bool IsClientToday(long time)
         {
-            return CompareToDay(time, GetTimeStamp()) == 0;
+            return CompareToDay(time, GetTimeStamp() * MilliSecondsPerSecond) == 0;
         }
 
 
