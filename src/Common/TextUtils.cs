@@ -32,7 +32,7 @@ namespace com.bribevex.Common
             {
                 return;
             }
-            text.color = isAlpha ? new UnityEngine.Color(text.color.r, text.color.g, text.color.b, 1 - alpha) : text.color;
+            text.color = new UnityEngine.Color(text.color.r, text.color.g, text.color.b, isAlpha ? 1 - alpha : 1f);
         }
     }
 }
