@@ -34,6 +34,7 @@ namespace com.bribevex.Context.Game.GuangBo
                 tween.TweenData.To = new Vector4(0, 0, 0, 0);
                 tween.PerformActing();
                 
+                tween.OnStop.RemoveAllListeners();
                 tween.OnStop.AddListener(() =>
                 {
                     ManagerMediator.TaskQueueManager.DelayAction(
