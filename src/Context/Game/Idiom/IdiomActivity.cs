@@ -65,7 +65,7 @@ namespace com.bribevex.Context.Game.Idiom
 
             IdiomDianGuDictionary = savedData.IdiomDianGuDictionary;
 
-            RandomLevel = Math.Max(1, savedData.RandomLevel);
+            RandomLevel = Math.Max(1, savedData.XiuLianRandomLevel);
 
             if (TiaoZhanUseTime != 0 && PreTiaoZhanTime != 0 &&
                 ManagerMediator.SystemTimeManager.IsMaxSencondTime(PreTiaoZhanTime))
@@ -362,7 +362,7 @@ namespace com.bribevex.Context.Game.Idiom
                     }
 
                     var iw = CurrentIdiomData.IdiomWords[index];
-                    if (!iw.IsSignWord && CurrentIdiomData.IsAnswer(index) && !iw.IsSignWord && yindex == -1)
+                    if (!iw.IsSignWord && CurrentIdiomData.IsAnswer(index) && !iw.IsDone && yindex == -1)
                     {
                         yindex = index;
                     }
@@ -371,7 +371,7 @@ namespace com.bribevex.Context.Game.Idiom
 
             if (yindex != -1 && xindex != -1)
             {
-                if (xindex <= x && yindex >= y)
+                if (CurrentIdiomData.IdiomWords[xindex].X <= x && CurrentIdiomData.IdiomWords[yindex].Y >= y)
                 {
                     return yindex;
                 }
