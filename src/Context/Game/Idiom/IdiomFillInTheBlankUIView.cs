@@ -34,6 +34,7 @@ namespace com.bribevex.Context.Game.Idiom
         public BmpFontText comboNum;
         Tweener comboTextTween;
         int comboCounter = 0;
+        bool comboStopListenerAdded = false;
 
         #endregion
         #region 右上角项配置
@@ -757,12 +758,16 @@ namespace com.bribevex.Context.Game.Idiom
             comboProgressBar.SetActiveSilent(true);
 
             comboProgressFillTween.KillActing();
-            comboProgressFillTween.transform.localPosition = new Vector3(0, comboProgressFillTween.transform.position.y, comboProgressFillTween.transform.position.z);
+            comboProgressFillTween.transform.localPosition = new Vector3(0, comboProgressFillTween.transform.localPosition.y, comboProgressFillTween.transform.localPosition.z);
             comboProgressFillTween.PerformActing();
-            comboProgressFillTween.OnStop.AddListener(() =>
+            if (!comboStopListenerAdded)
             {
-                comboProgressBar.SetActiveSilent(false);
-            });
+                comboStopListenerAdded = true;
+                comboProgressFillTween.OnStop.AddListener(() =>
+                {
+                    comboProgressBar.SetActiveSilent(false);
+                });
+            }
             HandleComboEffect();
         }
         private void HandleComboEffect()
@@ -775,7 +780,7 @@ namespace com.bribevex.Context.Game.Idiom
             comboNum.bmpText = comboCounter.ToString();
             comboTextTween = comboText.DOScale(2f, 0.5f).OnComplete(() =>
             {
-                comboText.DOScale(1f, 0.5f);
+                comboTextTween = comboText.DOScale(1f, 0.5f);
             });
         }
     }
