@@ -54,6 +54,7 @@ namespace com.bribevex.Context.Game.Idiom
 
             var isWord = type == (int)IdiomPrizeType.Word;
             GameObjectHelper.SetActiveSilent(Word, isWord);
+            if (isWord) WordText.text = word;
 
             var haveWord = !string.IsNullOrEmpty(word);
             GameObjectHelper.SetActiveSilent(Icon.gameObject, !isXianYou && !isWord);
