@@ -245,7 +245,7 @@ namespace com.bribevex.Context.Game.Idiom
                         StopCoroutine(redDispatchCountDown);
                     }
                     float totalTime = Singleton<RedPacketActivityModel>.Instance.GetRemainTimeBeforeOpen(Singleton<RedPacketActivityModel>.Instance.redDispatchData.currentRound);
-                    redDispatchCountDown = ContextEntranceUtils.StaticStartCoroutine(CountDown(totalTime));
+                    redDispatchCountDown = StartCoroutine(CountDown(totalTime));
                     break;
                 case RedDispatchState.Opening:
                     GameObjectHelper.SetActiveSilent(Open, true);
@@ -322,6 +322,7 @@ namespace com.bribevex.Context.Game.Idiom
         protected override void OnHide()
         {
             Singleton<CountDownTimeManager>.Instance.RemoveFromTimeCalc("RedPacketRemindCountDown");
+            SignalManager.ViewSignalManager.RefreshDeliverySignal.RemoveListener(this.RefreshDeliverIconState);
             ManagerMediator.TaskQueueManager.StopGroup("XianYouSay");
             ManagerMediator.TaskQueueManager.StopGroup(StringUtils.LinkText(UIName.ToString(), "PlayYunAction"));
 
