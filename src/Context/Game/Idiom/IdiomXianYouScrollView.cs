@@ -186,6 +186,7 @@ namespace com.bribevex.Context.Game.Idiom
                     }
                     else
                     {
+                        randomNum = 0;
                         Say[i].text = str1;
                     }
 
