@@ -18,7 +18,9 @@ namespace com.bribevex.Context.UI
                     View.Cancel, () =>
                     {//退出
                         ManagerMediator.AudioManager.PlayAudio(AudioId.Close);
+                        var openParam = View.ShowParams.GetParam<OpenMessageBoxCommand.CommandParam>();
                         UISignalManager.CloseUISignal.Dispatch(View.UIName);
+                        openParam?.CancelAction();
                     }
                 },
             };

@@ -55,7 +55,7 @@ namespace com.bribevex.Context.Game.Login
                     new OpenMessageBoxCommand.CommandParam(MessageBoxDictType.MessageBox3, delegate()
                     {
                         Application.OpenURL(ConfigManager.AppInfoConfig.GetAppDownloadUrl());
-                    }, null, null, ConfigManager.AppInfoConfig.GetAppDownloadInfo()));
+                    }, QuitApp, null, ConfigManager.AppInfoConfig.GetAppDownloadInfo()));
             }
         }
         
