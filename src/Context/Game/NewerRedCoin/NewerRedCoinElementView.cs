@@ -92,11 +92,13 @@ namespace com.bribevex.Context.Game.NewerRedCoin
             if (!webRequest.isNetworkError && !webRequest.isHttpError)
             {
                 Texture2D t = new Texture2D(132, 132);
+                UnityEngine.Object.Destroy(t);
                 Sprite s = Sprite.Create(DownloadHandlerTexture.GetContent(webRequest),
                     new Rect(0, 0, 132, 132), new Vector2(0.5f, 0.5f));
                 HeadIcon.sprite = s;
                 Singleton<NewerRedCoinModel>.Instance.SetIsNeedInit(1);
             }
+            webRequest.Dispose();
         }
 
         public void CashBtnEvent()
