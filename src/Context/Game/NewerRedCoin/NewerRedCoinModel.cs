@@ -277,7 +277,7 @@ namespace com.bribevex.Context.Game.NewerRedCoin
 			}
 			else
 			{
-				playerID = "790e2eb8-c133-4de6-ad48-52b492d32261"; 
+				playerID = Guid.NewGuid().ToString(); 
 				PlayerPrefsSystem.Instance.SetString("playerID", playerID, true);
 			}
 			return playerID;
