@@ -64,8 +64,8 @@ namespace com.bribevex.Context.Game.NewerRedCoin
             {
                 CoinEffect.gameObject.SetActive(false);
                 CoinEffect.localPosition = Vector3.zero;
-                CoinEffect.GetChild(0).GetComponent<LinkImageText>().DOFade(255, 0f);
-                CoinEffect.GetChild(0).GetChild(0).GetComponent<Image>().DOFade(255, 0f);
+                CoinEffect.GetChild(0).GetComponent<LinkImageText>().DOFade(1, 0f);
+                CoinEffect.GetChild(0).GetChild(0).GetComponent<Image>().DOFade(1, 0f);
             });
         }
 
