@@ -11,7 +11,7 @@ namespace com.bribevex.Context.Game.Player
     {
         [AutoUIInject("Panel/Sure")] public EventTriggerListener Sure;
         [AutoUIInject("Panel/Tip")] public Text Tip;
-        private string _timeKey;
+        private string _timeKey = System.Guid.NewGuid().ToString();
 
         protected override void InitAfterShow()
         {
