@@ -148,7 +148,7 @@ namespace Game.Tests
             var seen = new List<RedDispatchState>();
             try
             {
-                foreach (var hour in new[] { 9.5, 10.1, 22.0 })
+                foreach (var hour in new[] { -14.5, -13.9, -2.0, 10.1 })
                 {
                     Server.Now = () => today.AddHours(hour);
                     model.UpdateCurrentState();
@@ -159,7 +159,7 @@ namespace Game.Tests
                     Assert.Contains("== " + ui, Commands.Screen());
                     _commands.Run("click " + ui + "/Close");
                 }
-                Assert.Equal(new[] { RedDispatchState.Waiting, RedDispatchState.Opening, RedDispatchState.Ended }, seen);
+                Assert.Equal(new[] { RedDispatchState.Waiting, RedDispatchState.Opening, RedDispatchState.Ended, RedDispatchState.Opening }, seen);
             }
             finally
             {

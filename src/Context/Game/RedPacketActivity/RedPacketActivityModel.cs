@@ -116,6 +116,7 @@ namespace com.bribevex.Context.Game.RedPacketActivity
                 redDispatchData.state = RedDispatchState.Ended;
                 redDispatchData.currentRound = redDispatchData.roundDatas.Count - 1;
                 long serverTime = timeManager.ServerTime;
+                ResetRoundDataByAppInfo();
                 for (int i = 0; i < redDispatchData.roundDatas.Count; i++)
                 {
                     currentRound = redDispatchData.roundDatas[i];
@@ -146,6 +147,7 @@ namespace com.bribevex.Context.Game.RedPacketActivity
                         }
                         rankDataCoroutine=ContextEntranceUtils.StaticStartCoroutine(GenerateDynamicRankDatas());
                         ResetRoundDataByAppInfo();
+                        ResetUIViewForStateChange();
                         Singleton<IdiomSignalManager>.Instance.ViewSignalManager.RefreshDeliverySignal.Dispatch();
                         SetNextUpdateStateTime();
                         
