@@ -54,6 +54,24 @@ namespace com.bribevex.Context.UI
                 case UIDefine.OpenType.FullScreen:
                     // 从全屏界面名称列表和弹出界面名称列表中移除
                     UIModel.FullScreenUINames.Remove(UIName);
+                    if (UIModel.PopupUINames.ContainsKey(UIName))
+                    {
+                        foreach (var popupName in UIModel.PopupUINames[UIName])
+                        {
+                            var popupState = UIModel.GetActiveUILoadState(popupName);
+                            if (popupState == null)
+                            {
+                                continue;
+                            }
+
+                            UIModel.ActiveUIViews.Remove(popupState);
+                            if (popupState.UIView)
+                            {
+                                popupState.UIView.Hide(true);
+                            }
+                        }
+                    }
+
                     UIModel.PopupUINames.Remove(UIName);
 
                     // 打开历史界面
