@@ -117,7 +117,7 @@ namespace com.bribevex.Context.UI
 
                 CurrencyTypeCount = currencyCount;
 
-                ContentString2 = !string.IsNullOrEmpty(content) ? content : template.Content2;
+                ContentString2 = template.Content2;
                 WarningContentString = !string.IsNullOrEmpty(warningContent) ? warningContent : template.WarningContent;
 
                 ConfirmAction = confirmAction == null
