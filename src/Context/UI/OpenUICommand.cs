@@ -113,6 +113,12 @@ namespace com.bribevex.Context.UI
 
                 findLoadState.UIView.Show(true, Param.ShowParams, false);
 
+                // 打开界面结束回调
+                if (Param.FinishCallback != null)
+                {
+                    Param.FinishCallback(findLoadState);
+                }
+
                 return;
             }
 
