@@ -60,12 +60,15 @@ public class IOSCallBack
             request.Method = "GET"; // 请求方法
             request.ContentType = "text/html;charset=UTF-8";	// 文档格式
 
-            var response = (HttpWebResponse)request.GetResponse(); // 发送请求并获取对应的返回数据
-            var responseStream = response.GetResponseStream(); // 创建流对象
-            var sr = new StreamReader(responseStream, System.Text.Encoding.GetEncoding("utf-8"));
-            string jsonData = sr.ReadToEnd();
-            sr.Close();
-            responseStream.Close();
+            string jsonData;
+            using (var response = (HttpWebResponse)request.GetResponse()) // 发送请求并获取对应的返回数据
+            using (var responseStream = response.GetResponseStream()) // 创建流对象
+            using (var sr = new StreamReader(responseStream, System.Text.Encoding.GetEncoding("utf-8")))
+            {
+                jsonData = sr.ReadToEnd();
+                sr.Close();
+                responseStream.Close();
+            }
 
             com.bribevex.Common.LogManager.LogWarning("sdkloginVerify,jsonData", jsonData) ;
 
@@ -80,6 +83,7 @@ public class IOSCallBack
         catch (Exception e)
         {
             com.bribevex.Common.LogManager.LogError("login error", e);
+            OnSDKCallBack("{\"result\":1,\"action\":\"login\", \"platform\":\"quick\"}");
         }
     }
     #endregion
