@@ -109,6 +109,8 @@ namespace com.bribevex.Logic.UI
             Transform to;
             // The endpoints are read again here because the base does not pass them on.
             GetTwo(out from, out to, modeParams);
+            if (null == from || null == to)
+                return;
 
             RectTransform parentRectTransform = View.transform.parent.GetComponent<RectTransform>();
             Vector3 originPosition = View.gameObject.GetComponent<RectTransform>().anchoredPosition3D;
@@ -119,8 +121,8 @@ namespace com.bribevex.Logic.UI
             // The line goes from zero to the start point minus the end point. For example, a start
             // of (100, 50, 0) and an end of (300, 50, 0) give (-200, 0, 0).
             lineRendererTween0.TweenData.To = position0 - position1;
-            // The view's transform position is then set to the mapped start point.
-            View.transform.position = position0;
+            // The view's anchored position is then set to the mapped start point.
+            View.transform.GetComponent<RectTransform>().anchoredPosition3D = position0;
         }
     }
     
@@ -190,8 +192,10 @@ namespace com.bribevex.Logic.UI
             Transform from;
             Transform to;
             GetTwo(out from, out to, modeParams);
-            // This uses the RotationTween found in the constructor, so the view needs a Rotation
-            // actor, and both endpoints must be present.
+            // This uses the RotationTween found in the constructor; without a Rotation actor or
+            // either endpoint, the rotation is not set.
+            if (null == RotationTween || null == from || null == to)
+                return;
             RotationTween.TweenData.From = from.eulerAngles;
             RotationTween.TweenData.To = to.eulerAngles;
         }
