@@ -166,6 +166,7 @@ namespace com.bribevex.SDK.Cameras
             bool isBackToOriginalPosition = false, float backTimeInSeconds = 0f, bool isCloneCamera = false)
         {
             StopAllCamera();
+            _isStartToBack = false;
             _isBackToOriginalPosition = isBackToOriginalPosition;
             _backTimeInSeconds = backTimeInSeconds;
 
@@ -271,7 +272,8 @@ namespace com.bribevex.SDK.Cameras
             {
                 if (_isBackToOriginalPosition)
                 {
-                    if (Time.deltaTime >= _backTimeInSeconds)
+                    _backTimeInSeconds -= Time.deltaTime;
+                    if (_backTimeInSeconds <= 0f)
                     {
                         _isStartToBack = true;
                         if (null != _autoCamera)
