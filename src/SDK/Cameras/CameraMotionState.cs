@@ -133,6 +133,7 @@ namespace com.bribevex.SDK.Cameras
                     (ChangeEvent.CameraTransform.position - ChangeEvent.AttackerTransform.position).eulerAngles.y;
              float endAngle = ChangeEvent.AttackerTransform.eulerAngles.y;
              endAngle = endAngle < 180 ? endAngle : endAngle - 360;
+             endAngle = startAngls + Mathf.Repeat(endAngle - startAngls + 180f, 360f) - 180f;
 
             _motionController.Init(MotionType.UniformRetarded, 1,
                  startAngls,
@@ -234,6 +235,7 @@ namespace com.bribevex.SDK.Cameras
              startAngls = startAngls < 180 ? startAngls : startAngls - 360;
             float endAngle = Quaternion.LookRotation
                     (endPosition - ChangeEvent.AttackerTransform.position).eulerAngles.y;
+            endAngle = startAngls + Mathf.Repeat(endAngle - startAngls + 180f, 360f) - 180f;
             _motionController.Init(MotionType.UniformRetarded, 1,
                  startAngls,
                  endAngle,
