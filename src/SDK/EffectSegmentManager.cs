@@ -23,6 +23,7 @@ namespace com.bribevex.SDK
             if (null == result.EffectDatabaseValue || string.IsNullOrEmpty(result.EffectDatabaseValue.EffectResourcePath))
             {
                 LogManager.LogError("无效特效");
+                _segments.Remove(result);
                 return result;
             }
             result.SourceActorGuid = effectSegment.SourceActorGuid;
@@ -38,8 +39,12 @@ namespace com.bribevex.SDK
         /// </summary>
         public void Tick(float deltaTimeInSecond)
         {
-            for (int i = 0, length = _segments.Count; i < length; i++)
+            for (int i = _segments.Count - 1; i >= 0; i--)
+            {
                 _segments[i].Tick(deltaTimeInSecond);
+                if (_segments[i].IsEnd)
+                    _segments.RemoveAt(i);
+            }
         }
 
         #region 便捷方法
