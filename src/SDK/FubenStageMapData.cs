@@ -175,11 +175,20 @@ namespace com.bribevex.SDK
 				get
 				{
 					JianTouSpriteId = new SpriteId[_jianTouSpriteIdInt.Length];
+					for (int index = 0; index < _jianTouSpriteIdInt.Length; index++)
+					{
+						JianTouSpriteId[index] = (SpriteId)_jianTouSpriteIdInt[index];
+					}
 					return JianTouSpriteId;
 				}
 				set
 				{
 					JianTouSpriteId = value;
+					_jianTouSpriteIdInt = new int[value.Length];
+					for (int index = 0; index < value.Length; index++)
+					{
+						_jianTouSpriteIdInt[index] = (int)value[index];
+					}
 				}
 			}
 			private SpriteId[] JianTouSpriteId = new SpriteId[TypeUtils.GetEnumCount<PointType>()];
