@@ -82,16 +82,16 @@ namespace com.bribevex.SDK
             try
             {
                 float deltaTimeInSecond = Time.deltaTime;
-                TickSwipe(deltaTimeInSecond);
-                TickZoom(deltaTimeInSecond);
-                TickPhysicsRaycast(deltaTimeInSecond);
-
                 float currentRunTimeInSeconds = ManagerMediator.SystemTimeManager.GetCurrentRunTimeBySeconds();
                 if (IsDown())
                 {
                     _downStartTimeInSeconds = currentRunTimeInSeconds;
                     _lastDownPosition = ScreenPosition();
                 }
+
+                TickSwipe(deltaTimeInSecond);
+                TickZoom(deltaTimeInSecond);
+                TickPhysicsRaycast(deltaTimeInSecond);
 
                 if (IsClicked())
                 {
@@ -122,6 +122,8 @@ namespace com.bribevex.SDK
                 return;
             }
             Vector2 currentPosition = ScreenPosition();
+            if (!_lastIsDrag)
+                _lastPosition = currentPosition;
             DeltaPosition = currentPosition - _lastPosition;
             _lastPosition = currentPosition;
 
@@ -143,7 +145,7 @@ namespace com.bribevex.SDK
 
         private void TickZoom(float deltaTimeInSecond)
         {
-            if (Input.touchCount == 1)
+            if (Input.touchCount != 2)
                 dz = 0;
             if (Input.touchCount == 2)
             {
