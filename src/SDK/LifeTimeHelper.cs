@@ -19,9 +19,12 @@ namespace com.bribevex.SDK
         /// </summary>
         public UnityAction EndAction { get; set; }
 
+        private bool _endActionInvoked;
+
         private void OnEnable()
         {
             CancelInvoke();
+            _endActionInvoked = false;
             if (LifeTimeInSeconds >= 0)
                 Invoke("InvoeEndAction", LifeTimeInSeconds);
         }
@@ -33,7 +36,7 @@ namespace com.bribevex.SDK
 
         private void OnDestroy()
         {
-            if (EndAction == null)
+            if (EndAction == null || _endActionInvoked)
                 return;
 
             EndAction();
@@ -45,6 +48,7 @@ namespace com.bribevex.SDK
                 DestroyImmediate(gameObject);
             else
             {
+                _endActionInvoked = true;
                 EndAction();
             }
         }
