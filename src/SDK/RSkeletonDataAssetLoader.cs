@@ -67,8 +67,14 @@ public class RSkeletonDataAssetLoader : AbstractResourceLoader
                 return;
             }
 
-            // The name is cut at its last '_', so Hero_01 gives Hero; a name with no '_' makes
-            // Substring throw.
+            // The name is cut at its last '_', so Hero_01 gives Hero; a name with no '_' is
+            // logged and skipped.
+            if (data.LastIndexOf('_') < 0)
+            {
+                LogManager.LogError("invalid skeleton name ", data);
+                return;
+            }
+
             ContextEntranceUtils.StaticStartCoroutine(LoadOtherAsset(
                 PathUtils.CombinePath("Spine", data.Substring(0, data.LastIndexOf('_'))), graphic, obj,
                 completeAction));
@@ -97,6 +103,11 @@ public class RSkeletonDataAssetLoader : AbstractResourceLoader
             atlasAssetFileLoader.Progress >= 1f && materialAssetFileLoader.Progress >= 1f)
         {
             SpineAtlasAsset spineAtlasAsset = assetAssetFileLoader.ResultObject as SpineAtlasAsset;
+            if (null == spineAtlasAsset)
+            {
+                LogManager.LogError("fail to load atlas asset ", asset);
+                yield break;
+            }
             // The atlas asset gets the atlas text and its single material before the data asset
             // takes it. The graphic gets the data asset before Initialize(true) rebuilds it.
             spineAtlasAsset.atlasFile = atlasAssetFileLoader.ResultObject as TextAsset;
