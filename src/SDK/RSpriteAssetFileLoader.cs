@@ -66,7 +66,11 @@ public class RSpriteAssetFileLoader : RAssetFileLoader<Sprite>
         try
         {
             var resourcePathWithSubSpriteName = ResourcePathWithExtension.Split('|');
-            if (resourcePathWithSubSpriteName.Length != 2) return;
+            if (resourcePathWithSubSpriteName.Length != 2)
+            {
+                OnFinish();
+                return;
+            }
 
             // For Icons.png|2, the sheet path is Icons.png and the index is 2; a path without
             // exactly one '|' returns before anything loads.
