@@ -286,7 +286,7 @@ namespace com.bribevex.SDK.RedPacket
 
         private bool isConnectServer()
         {
-            return playerId != null;
+            return !string.IsNullOrEmpty(playerId);
         }
 
         public static string playerId = "";
@@ -828,7 +828,7 @@ namespace com.bribevex.SDK.RedPacket
                 return;
             }
             isHaveSub = true;
-            CGRedPackDraw redPackDraw = new CGRedPackDraw((int)(playerMoney * 100), acountInput.text, nameInput.text, phoneInput.text);
+            CGRedPackDraw redPackDraw = new CGRedPackDraw(Mathf.RoundToInt(playerMoney * 100), acountInput.text, nameInput.text, phoneInput.text);
             redPackDraw.SendMessage();
         }
 
@@ -851,7 +851,7 @@ namespace com.bribevex.SDK.RedPacket
         private void CloseCashRecord()
         {
             mask.SetActive(false);
-            ObjShowAnim(cashTipsObj, false).OnComplete(() =>
+            ObjShowAnim(cashRecord.transform, false, Vector3.one * 0.6f).OnComplete(() =>
             {
                 cashRecord.SetActive(false);
             });
