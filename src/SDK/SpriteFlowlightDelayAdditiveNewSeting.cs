@@ -61,6 +61,11 @@ namespace com.bribevex.SDK
             Distory();
         }
 
+        private void OnDisable()
+        {
+            Distory();
+        }
+
         private void Distory()
         {
             ManagerMediator.TaskQueueManager.StopGroup(ToString());
