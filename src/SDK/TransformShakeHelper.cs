@@ -24,10 +24,15 @@ namespace com.bribevex.SDK
         [SerializeField]
         private Vector3 _positionWithoutShakeOffset;
 
+        private bool _skipUnityStart;
+
         private void Awake()
         {
             if (ContextEntranceUtils.Entrance == EntranceType.Editor)
+            {
+                _skipUnityStart = true;
                 return;
+            }
             
             Start();
         }
@@ -44,6 +49,11 @@ namespace com.bribevex.SDK
 
         public void Start()
         {
+            if (_skipUnityStart)
+            {
+                _skipUnityStart = false;
+                return;
+            }
             IsShake = true;
             _processTime = 0f;
             _shakeOffsetPosition = Vector3.zero;
