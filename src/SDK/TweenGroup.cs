@@ -44,9 +44,9 @@ namespace com.bribevex.SDK
 
 		private void Init()
 		{
-			// Runs once: any non-null array, including one restored from serialized data, ends
+			// Runs once: any non-empty array, including one restored from serialized data, ends
 			// Init here.
-			if (null != _tweens)
+			if (null != _tweens && 0 != _tweens.Length)
 			{
 				return;
 			}
@@ -149,7 +149,7 @@ namespace com.bribevex.SDK
 			System.Collections.Generic.List<Tween> findWidgetActors = new System.Collections.Generic.List<Tween>();
 			for (int tweenIndex = 0; tweenIndex < _tweens.Length; ++tweenIndex)
 			{
-				if (type == _tweens[tweenIndex].ActingType)
+				if (null != _tweens[tweenIndex] && type == _tweens[tweenIndex].ActingType)
 					findWidgetActors.Add(_tweens[tweenIndex]);
 			}
 
