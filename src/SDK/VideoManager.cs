@@ -67,10 +67,13 @@ namespace com.bribevex.SDK
 			
 			// Releases the render texture's GPU contents left over from the previous playback
 			// before the new URL starts.
-			_videoPlayer.targetTexture.Release();
+			if (null != _videoPlayer.targetTexture)
+			{
+				_videoPlayer.targetTexture.Release();
+			}
 			_videoPlayer.url = PathUtils.CombinePath(PathUtils.StreamingAssetsPath, videoResourcePath);
-			_videoPlayer.Play();
 			GameObjectHelper.SetActiveSilent(_videoPlayer.transform.parent.gameObject, true);
+			_videoPlayer.Play();
 			
 			// Waits until playback ends or, when time is positive, until the playhead reaches it.
 			// For example, time 3 stops a 10 s video at about 3 s, while the default 0 plays it to
