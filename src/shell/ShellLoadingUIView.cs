@@ -29,6 +29,8 @@ namespace com.bribevex.shell
         /// </summary>
         private const float Speed = 0.02f;
 
+        private IEnumerator _progressRoutine;
+
         public void Show()
         {
             gameObject.SetActive(true);
@@ -87,12 +89,17 @@ namespace com.bribevex.shell
         public void StartToLoadResource()
         {
             ShowProgress(0f, ShellTextDictType.LoadingResource);
-            ContextEntranceUtils.StaticStartCoroutine(UpdateProgressSelf());
+            _progressRoutine = UpdateProgressSelf();
+            ContextEntranceUtils.StaticStartCoroutine(_progressRoutine);
         }
 
         public void EndToLoadResource()
         {
-            ContextEntranceUtils.StaticStopCoroutine(UpdateProgressSelf());
+            if (_progressRoutine != null)
+            {
+                ContextEntranceUtils.StaticStopCoroutine(_progressRoutine);
+                _progressRoutine = null;
+            }
             UpdateProgress(1f);
         }
 
