@@ -229,7 +229,11 @@ namespace com.bribevex.Context.Game.Login
                     new UI.OpenMessageBoxCommand.CommandParam(MessageBoxDictType.MessageBox3, delegate()
                     {
                         Application.OpenURL(ConfigManager.AppInfoConfig.GetAppDownloadUrl());
-                    }, null, null, ConfigManager.AppInfoConfig.GetAppDownloadInfo()));
+                    }, delegate()
+                    {
+                        if (ConfigManager.AppInfoConfig.IsForceUpdate())
+                            UnitySingletonPersistent<PlatformDevice>.Instance.QuitApp();
+                    }, null, ConfigManager.AppInfoConfig.GetAppDownloadInfo()));
             }
         }
 
