@@ -68,9 +68,13 @@ public class RSkeletonDataAssetFileLoader : RAssetFileLoader<SkeletonDataAsset>
         try
         {
             var resourcePathWithSubSpriteName = ResourcePathWithExtension.Split('|');
-            // Only a path holding exactly one '|' starts loading; any other returns without
-            // starting the coroutine.
-            if (resourcePathWithSubSpriteName.Length != 2) return;
+            // Only a path holding exactly one '|' starts loading; any other finishes at once
+            // without starting the coroutine.
+            if (resourcePathWithSubSpriteName.Length != 2)
+            {
+                OnFinish();
+                return;
+            }
 
             ContextEntranceUtils.StaticStartCoroutine(_Init(resourcePathWithSubSpriteName[0], (LoaderMode)args[0],
                 resourcePathWithSubSpriteName[1]));
