@@ -958,7 +958,7 @@ namespace com.bribevex.Context.Game.Idiom
                         blocked = true;
                         break;
                     }
-                    if (!curIdiomWord.IsSignWord && CurrentIdiomData.IsAnswer(foundIndex) && !curIdiomWord.IsSignWord && index1 == -1)
+                    if (!curIdiomWord.IsSignWord && CurrentIdiomData.IsAnswer(foundIndex) && !curIdiomWord.IsDone && index1 == -1)
                     {
                         index1 = foundIndex;
                     }
@@ -971,7 +971,7 @@ namespace com.bribevex.Context.Game.Idiom
             //如果横纵有找到目标格子
             if (index1 != -1 && index != -1)
             {
-                if (index <= x && index1 >= y)
+                if (CurrentIdiomData.IdiomWords[index].X <= x && CurrentIdiomData.IdiomWords[index1].Y >= y)
                 {
                     return index1;
                 }
