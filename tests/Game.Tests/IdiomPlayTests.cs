@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 8: entering a level, filling in idioms, the success screen and the next level.</summary>
+    /// <summary>Entering a level, filling in idioms, the success screen and the next level.</summary>
     [Collection("Game")]
     public class IdiomPlayTests
     {

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 12: login, the player popups (version update, anti-addiction, real name, privacy), broadcasts and the phone's callbacks.</summary>
+    /// <summary>Login, the player popups (version update, anti-addiction, real name, privacy), broadcasts and the phone's callbacks.</summary>
     [Collection("Game")]
     public class LoginTests
     {

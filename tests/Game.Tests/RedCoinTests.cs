@@ -12,7 +12,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Issue 11: the NewerRedCoin system (junior.htm / platform.htm). The shared game boots as a red-packet build (the
+    /// The NewerRedCoin system (junior.htm / platform.htm). The shared game boots as a red-packet build (the
     /// initializer of IdiomModel.redPacketStrategy); each test sets that field to NewRedCoin, as a red-coin build has it,
     /// logs in with WeChat the way the start does for NewRedCoin (or reopens IdiomMain), and sets the field back.
     /// </summary>

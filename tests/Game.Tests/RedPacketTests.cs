@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 10: the random red packet, the exchange and its record (redPack.htm), and the cash-delivery rounds.</summary>
+    /// <summary>The random red packet, the exchange and its record (redPack.htm), and the cash-delivery rounds.</summary>
     [Collection("Game")]
     public class RedPacketTests
     {
