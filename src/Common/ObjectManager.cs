@@ -210,10 +210,7 @@ namespace com.bribevex.Common
 
             if (_objects.ContainsKey(obj.Guid) || _needAdds.ContainsKey(obj.Guid))
             {
-                DestroyObjectReally(_objects.ContainsKey(obj.Guid) ? _objects[obj.Guid] : _needAdds[obj.Guid]);
-                _needAdds.Remove(obj.Guid);
-                _needDestroys.Remove(obj.Guid);
-                _objects.Remove(obj.Guid);
+                DestroyObjectImmediately(obj.Guid);
             }
 
             _needAdds.Add(obj.Guid, obj);

@@ -243,6 +243,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ClosingAFullScreenScreenClosesItsPopups()
+        {
+            Click("IdiomMain/Panel/GoToAnswer");
+            StartScene.Run(2f);
+            OpenBox(MessageBoxDictType.LogOut);
+
+            Signals.CloseUISignal.Dispatch(UIDefine.Name.IdiomFillInTheBlank);
+            StartScene.Run(0.2f);
+
+            Assert.False(IsShown(UIDefine.Name.MessageBox2));
+            Assert.True(IsShown(UIDefine.Name.IdiomMain));
+        }
+
+        [Fact]
         public void ToastAndQiPaoShowTheirTexts()
         {
             var top = Model.GetCanvas(SortingLayerType.UITop).transform;

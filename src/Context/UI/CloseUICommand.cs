@@ -56,19 +56,10 @@ namespace com.bribevex.Context.UI
                     UIModel.FullScreenUINames.Remove(UIName);
                     if (UIModel.PopupUINames.ContainsKey(UIName))
                     {
+                        // 关闭子弹出界面
                         foreach (var popupName in UIModel.PopupUINames[UIName])
                         {
-                            var popupState = UIModel.GetActiveUILoadState(popupName);
-                            if (popupState == null)
-                            {
-                                continue;
-                            }
-
-                            UIModel.ActiveUIViews.Remove(popupState);
-                            if (popupState.UIView)
-                            {
-                                popupState.UIView.Hide(true);
-                            }
+                            UISignalManager.CloseUISignal.Dispatch(popupName);
                         }
                     }
 

@@ -91,8 +91,6 @@ namespace com.bribevex.Context.Game.NewerRedCoin
             yield return webRequest.SendWebRequest();
             if (!webRequest.isNetworkError && !webRequest.isHttpError)
             {
-                Texture2D t = new Texture2D(132, 132);
-                UnityEngine.Object.Destroy(t);
                 Sprite s = Sprite.Create(DownloadHandlerTexture.GetContent(webRequest),
                     new Rect(0, 0, 132, 132), new Vector2(0.5f, 0.5f));
                 HeadIcon.sprite = s;
