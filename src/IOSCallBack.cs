@@ -8,7 +8,7 @@ using System.Net;
 
 public class IOSCallBack
 {
-    private const string server = "http://login.example:61821/supertank/";
+    private const string server = "https://login.example:61821/supertank/";
 
     /// <summary>
     /// 回调函数

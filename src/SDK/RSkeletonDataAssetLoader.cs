@@ -83,7 +83,8 @@ public class RSkeletonDataAssetLoader : AbstractResourceLoader
 
     /// <summary>
     /// The four paths all derive from data: for a base path P they are P.json, P_Atlas.asset and
-    /// P_Material.mat, plus the atlas text path built by LinkText.
+    /// P_Material.mat, plus the atlas text path built by LinkText. Each loader is released once it
+    /// completes; its asset stays with the data asset that takes it.
     /// </summary>
     static IEnumerator LoadOtherAsset(string data, SkeletonGraphic graphic, SkeletonDataAsset dataAsset, Action completeAction = null)
     {
@@ -92,10 +93,10 @@ public class RSkeletonDataAssetLoader : AbstractResourceLoader
         var atlas = StringUtils.LinkText(data,".atlas.", FileUtils.TextFileExtensions[3]);
         var material = Path.ChangeExtension(data + "_Material", "mat");
         
-        var jsonAssetFileLoader = RAssetFileLoader<TextAsset>.Load(json);
-        var assetAssetFileLoader = RAssetFileLoader<SpineAtlasAsset>.Load(asset);
-        var atlasAssetFileLoader = RAssetFileLoader<TextAsset>.Load(atlas);
-        var materialAssetFileLoader = RAssetFileLoader<Material>.Load(material);
+        var jsonAssetFileLoader = RAssetFileLoader<TextAsset>.Load(json, null, true);
+        var assetAssetFileLoader = RAssetFileLoader<SpineAtlasAsset>.Load(asset, null, true);
+        var atlasAssetFileLoader = RAssetFileLoader<TextAsset>.Load(atlas, null, true);
+        var materialAssetFileLoader = RAssetFileLoader<Material>.Load(material, null, true);
 
         // Progress is checked once, right after the four loads start, so the graphic is set up
         // only when all four have already completed.

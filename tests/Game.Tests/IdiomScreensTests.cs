@@ -60,6 +60,15 @@ namespace Game.Tests
             Model.SetTiLi(-count);
         }
 
+        /// <summary>References held on the player spine's JSON loader, besides this look-up's own.</summary>
+        private static int SpineJsonRefCount(int level)
+        {
+            var loader = com.bribevex.SDK.RAssetFileLoader<TextAsset>.Load($"Spine/Player/Q{level}/Q{level}.json");
+            int count = loader.RefCount - 1;
+            loader.Release();
+            return count;
+        }
+
         [Fact]
         public void GetTiLiByVideoRefillsStamina()
         {
@@ -100,7 +109,9 @@ namespace Game.Tests
             int level = Model.Level;
             Model.Level = 2;
             Model.RoleLevel = 1;
+            int spineRefs = SpineJsonRefCount(1);
             View<IdiomMainUIView>().RefreshPlayer(null);
+            Assert.Equal(spineRefs, SpineJsonRefCount(1));
             Run("click IdiomMain/Panel/Promote");
             Assert.Equal(2, Model.RoleLevel);
             Assert.Equal(2, Saved.RoleLevel);

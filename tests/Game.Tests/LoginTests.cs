@@ -209,6 +209,8 @@ namespace Game.Tests
         {
             var login = Singleton<LoginModel>.Instance;
             var model = Singleton<GuangBoModel>.Instance;
+            var uncontrolled = model.DefaultChannelGuangBoInfos.Single(i => !i.IsCanControl);
+            int uncontrolledIndex = model.DefaultChannelGuangBoInfos.IndexOf(uncontrolled);
             OnIdiomMain();
             try
             {
@@ -216,7 +218,7 @@ namespace Game.Tests
                 model.StopGuangBo();
                 model.PlayGuangBo();
                 StartScene.Run(5.5f);
-                Assert.Equal(model.DefaultChannelGuangBoInfos.Single(i => !i.IsCanControl).Content,
+                Assert.Equal(uncontrolled.Content,
                     Singleton<UIModel>.Instance.GuangBoColumn.GetComponentInChildren<Text>().text);
 
                 login.IsGuangBoShow = true;
@@ -226,9 +228,19 @@ namespace Game.Tests
                 StartScene.Run(5.5f);
                 Assert.True(Singleton<UIModel>.Instance.GuangBoColumn.activeSelf);
                 Assert.InRange(model.DefaultGuangBoInfoIndex, 1, model.DefaultChannelGuangBoInfos.Count);
+
+                // With only controllable rows and no file, a round finds nothing to play and stops.
+                model.DefaultChannelGuangBoInfos.Remove(uncontrolled);
+                login.IsGuangBoShow = false;
+                model.StopGuangBo();
+                model.PlayGuangBo();
+                Assert.True(System.Threading.Tasks.Task.Run(() => StartScene.Run(5.5f)).Wait(TimeSpan.FromSeconds(30)));
+                Assert.False(Singleton<UIModel>.Instance.GuangBoColumn.activeSelf);
             }
             finally
             {
+                if (!model.DefaultChannelGuangBoInfos.Contains(uncontrolled))
+                    model.DefaultChannelGuangBoInfos.Insert(uncontrolledIndex, uncontrolled);
                 login.IsGuangBoShow = true;
                 model.StopGuangBo();
             }

@@ -232,6 +232,11 @@ namespace Game.Tests
             Click("IdiomMain/Panel/GoToAnswer");
             StartScene.Run(2f);
             OpenBox(MessageBoxDictType.LogOut);
+            Signals.CloseUIAndPromptSignal.Dispatch(UIDefine.Name.MessageBox2);
+            StartScene.Run(0.2f);
+            Assert.True(Model.GetActiveUI(UIDefine.Name.IdiomFillInTheBlank).IsBlocksRaycasts);
+            Assert.DoesNotContain(UIDefine.Name.MessageBox2, Model.PopupUINames[UIDefine.Name.IdiomFillInTheBlank]);
+            OpenBox(MessageBoxDictType.LogOut);
             Assert.True(IsShown(UIDefine.Name.MessageBox2));
 
             Signals.CloseUIAndPromptSignal.Dispatch(UIDefine.Name.IdiomFillInTheBlank);

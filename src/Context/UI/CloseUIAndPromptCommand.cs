@@ -51,6 +51,18 @@ namespace com.bribevex.Context.UI
 
             if (loadState.UIData.Type == UIDefine.OpenType.PopUp)
             {
+                // 恢复下层界面点击，并从弹出界面名称列表中移除
+                var topUI = UIModel.GetTopActiveUI();
+                if (topUI)
+                {
+                    topUI.IsBlocksRaycasts = true;
+                }
+
+                if (UIModel.FullScreenUINames.Count > 0)
+                {
+                    UIModel.PopupUINames[UIModel.FullScreenUINames[UIModel.FullScreenUINames.Count - 1]].Remove(UIName);
+                }
+
                 return;
             }
 

@@ -112,8 +112,16 @@ namespace com.bribevex.Context.Game.GuangBo
 
                 _currentPlayingGuangBoInfo = DefaultChannelGuangBoInfos[DefaultGuangBoInfoIndex];
 
+                int skippedCount = 0;
                 while (!Singleton<LoginModel>.Instance.IsGuangBoShow && _currentPlayingGuangBoInfo.IsClientGuangBo && _currentPlayingGuangBoInfo.IsCanControl)
                 {
+                    // 一轮都不能播时不播，等下次界面打开再试
+                    if (++skippedCount >= DefaultChannelGuangBoInfos.Count)
+                    {
+                        _currentPlayingGuangBoInfo = null;
+                        return;
+                    }
+
                     DefaultGuangBoInfoIndex++;
                     if (DefaultChannelGuangBoInfos.Count == DefaultGuangBoInfoIndex)
                     {
